@@ -1,0 +1,8 @@
+namespace VALRAFEN
+{
+    public enum AlarmLevel
+    {
+        Light,
+        Heavy
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALRAFEN
+{
+    public enum EquipmentMode
+    {
+        Auto,
+        Teach,
+    }
+}

@@ -1,0 +1,5 @@
+namespace VALRAFEN.Alarm
+{
+    /// <summary> 알람 발생시 수신할 이벤트 델리게이트 </summary>
+    public delegate void AlarmOccurredEvent(Alarm occurredAlarm);
+}

@@ -1,0 +1,4 @@
+namespace VALRAFEN.Base
+{
+    public delegate void ReceivedEvent(object obj, ReceiveEventArgs e);
+}

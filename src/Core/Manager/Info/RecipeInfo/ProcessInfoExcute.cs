@@ -1,0 +1,4 @@
+namespace VALRAFEN
+{
+    public delegate void ProcessInfoExcuteEvent(VALRAFEN.Info.RecipeInfo.ProcessInfo _processInfo, int processInfoIndex);
+}

@@ -1,0 +1,4 @@
+namespace VALRAFEN
+{
+    public delegate void RecipeExcuteEvent(VALRAFEN.Info.RecipeInfo.Recipe recipe);
+}

@@ -1,0 +1,4 @@
+namespace VALRAFEN
+{
+    public delegate void UserChangedEvnet(VALRAFEN.UserInfo.User changedUser);
+}

@@ -1,0 +1,8 @@
+namespace VALRAFEN.Module
+{
+    public enum DutyControlModeType
+    {
+        Fixed,
+        Track
+    }
+}

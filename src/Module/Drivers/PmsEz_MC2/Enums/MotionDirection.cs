@@ -1,0 +1,9 @@
+namespace VALRAFEN.Module
+{
+    public enum MotionDirection
+    {
+        Plus = 0,
+        Minus,
+        Stop
+    }
+}

@@ -1,0 +1,5 @@
+namespace VALRAFEN.Module
+{
+    public delegate void ScanListCleared();
+
+}

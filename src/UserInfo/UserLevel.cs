@@ -1,0 +1,10 @@
+namespace VALRAFEN.UserInfo
+{
+    /// <summary> User Level </summary>
+    public enum UserLevel
+    {
+        Operator,
+        Engineer,
+        Master
+    }
+}
