@@ -233,7 +233,7 @@ namespace VALRAFEN.Module
         public bool IsLaserOn { get => _isLaserOn; set => _isLaserOn = value; }
 
         readonly string _fileName = "Scanner.xml";
-        readonly string _filePath = @"Setting\";
+        readonly string _filePath = @"Setting/";
         private object _lock = new object();
 
         List<Coord> scanList = new List<Coord>();
@@ -249,7 +249,7 @@ namespace VALRAFEN.Module
 
         public void Refresh()
         {
-            DirectoryInfo d = new DirectoryInfo(@"C:\VALRAFEN\Config\" + _filePath);
+            DirectoryInfo d = new DirectoryInfo(@"C:/VALRAFEN/Config/" + _filePath);
             if (!d.Exists) d.Create();
             FileInfo f = new FileInfo(d.FullName + _fileName);
 
@@ -683,7 +683,7 @@ namespace VALRAFEN.Module
 
         public bool Save()
         {
-            DirectoryInfo d = new DirectoryInfo(@"C:\VALRAFEN\Config\" + _filePath);
+            DirectoryInfo d = new DirectoryInfo(@"C:/VALRAFEN/Config/" + _filePath);
             if (!d.Exists) d.Create();
             FileInfo f = new FileInfo(d.FullName + _fileName);
 

@@ -42,10 +42,10 @@ namespace VALRAFEN.Alarm
 
         private void ReadAlarmFile()
         {
-            string path = "C:\\VALRAFEN\\Config\\" + fileName;
-            if (!Directory.Exists("C:\\VALRAFEN\\Config\\"))
+            string path = "C:/VALRAFEN/Config/" + fileName;
+            if (!Directory.Exists("C:/VALRAFEN/Config/"))
             {
-                Directory.CreateDirectory("C:\\VALRAFEN\\Config\\");
+                Directory.CreateDirectory("C:/VALRAFEN/Config/");
             }
 
             if (!File.Exists(path))
@@ -151,10 +151,10 @@ namespace VALRAFEN.Alarm
 
         private void WriteAlarmFile()
         {
-            string path = "C:\\VALRAFEN\\Config\\" + fileName;
-            if (!Directory.Exists("C:\\VALRAFEN\\Config\\"))
+            string path = "C:/VALRAFEN/Config/" + fileName;
+            if (!Directory.Exists("C:/VALRAFEN/Config/"))
             {
-                Directory.CreateDirectory("C:\\VALRAFEN\\Config\\");
+                Directory.CreateDirectory("C:/VALRAFEN/Config/");
             }
 
             StringBuilder sb = new StringBuilder();

@@ -533,8 +533,8 @@ namespace VALRAFEN.Module
 
             try
             {
-                string strExecutePath = "C:\\VALRAFEN\\Config\\";
-                string strLogPath = strExecutePath + "MotorData\\";
+                string strExecutePath = "C:/VALRAFEN/Config/";
+                string strLogPath = strExecutePath + "MotorData/";
 
                 if (!Directory.Exists(strLogPath) && (strLogPath != string.Empty)) Directory.CreateDirectory(strLogPath);
 
@@ -584,8 +584,8 @@ namespace VALRAFEN.Module
 
             try
             {
-                string strExecutePath = "C:\\VALRAFEN\\Config\\";
-                string strLogPath = strExecutePath + "MotorData\\";
+                string strExecutePath = "C:/VALRAFEN/Config/";
+                string strLogPath = strExecutePath + "MotorData/";
 
                 if (!Directory.Exists(strLogPath) && (strLogPath != string.Empty))
                     Directory.CreateDirectory(strLogPath);
@@ -712,6 +712,7 @@ namespace VALRAFEN.Module
                         if (Open() == false)
                         {
                             _equipment.alarmManager.Occur(AlarmCode.AL_0060_POWER_PMAC_DISCONNECTED);
+                            Thread.Sleep(1000);
                         }
                     }
                 }

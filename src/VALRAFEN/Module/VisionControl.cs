@@ -60,7 +60,7 @@ namespace VALRAFEN.Module
             connect_time_check = DateTime.Now;
             foreach (VisionToControlCommand i in Enum.GetValues(typeof(VisionToControlCommand)))
             {
-                CommnadAcks.Add(i, false);
+                CommnadAcks[i] = false;
             }
             Add_received_event(Received);
 

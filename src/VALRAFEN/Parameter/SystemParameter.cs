@@ -6,7 +6,7 @@ namespace VALRAFEN.Parameter
     public class SystemParameter : XmlManager<SystemParameter>
     {
         private readonly string _fileName = "SystemParameter.xml";
-        private readonly string _filePath = @"Parameter\";
+        private readonly string _filePath = @"Parameter/";
 
         public double ScannerFOV { get; set; }              //Поля объекта (данные)
         public double BitsPerMM { get; set; }
@@ -25,13 +25,15 @@ namespace VALRAFEN.Parameter
         public double JumpSpeed { get; set; }
         public double MarkSpeed { get; set; }
 
+        public string CrevisIPAddress { get; set; } = "192.168.123.1";
+
         /// <summary>
         /// Генерация xml конфиг-файла с параметрами
         /// Если файл существует - обновление данных
         /// </summary>
         public void Refresh()
         {
-            DirectoryInfo dir = new DirectoryInfo(@"C:\VALRAFEN\Config\" + _filePath);
+            DirectoryInfo dir = new DirectoryInfo(@"C:/VALRAFEN/Config/" + _filePath);
             if (!dir.Exists)
             {
                 dir.Create();

@@ -9,7 +9,7 @@ namespace VALRAFEN.Parameter
 
         private readonly string _fileName = "ModeParameter.xml";
 
-        private readonly string _filePath = "Parameter\\";
+        private readonly string _filePath = "Parameter/";
 
         private ModeParameter _modeParameter = new ModeParameter();
 
@@ -35,7 +35,7 @@ namespace VALRAFEN.Parameter
 
         public void Refresh()
         {
-            DirectoryInfo di = new DirectoryInfo("C:\\VALRAFEN\\Config\\" + _filePath);
+            DirectoryInfo di = new DirectoryInfo("C:/VALRAFEN/Config/" + _filePath);
 
             if (!di.Exists)
             {
@@ -59,7 +59,7 @@ namespace VALRAFEN.Parameter
 
         public void Save(ModeParameter modeParameter)
         {
-            SaveFile("C:\\VALRAFEN\\Config\\" + _filePath + _fileName, modeParameter);
+            SaveFile("C:/VALRAFEN/Config/" + _filePath + _fileName, modeParameter);
 
             this.ModeParameter = modeParameter.Clone();
         }

@@ -9,7 +9,7 @@ namespace VALRAFEN.Parameter
 
         private readonly string _fileName = "SettingParameter.xml";
 
-        private readonly string _filePath = "Parameter\\";
+        private readonly string _filePath = "Parameter/";
 
         private SettingParameter _settingParameter = new SettingParameter();
 
@@ -35,7 +35,7 @@ namespace VALRAFEN.Parameter
 
         public void Refresh()
         {
-            DirectoryInfo di = new DirectoryInfo("C:\\VALRAFEN\\Config\\" + _filePath);
+            DirectoryInfo di = new DirectoryInfo("C:/VALRAFEN/Config/" + _filePath);
 
             if (!di.Exists)
             {
@@ -59,7 +59,7 @@ namespace VALRAFEN.Parameter
 
         public void Save(SettingParameter settingParameter)
         {
-            SaveFile("C:\\VALRAFEN\\Config\\" + _filePath + _fileName, settingParameter);
+            SaveFile("C:/VALRAFEN/Config/" + _filePath + _fileName, settingParameter);
 
             this.SettingParameter = settingParameter.Clone();
         }

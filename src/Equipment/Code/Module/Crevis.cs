@@ -21,7 +21,7 @@ namespace VALRAFEN.Module
         public Dictionary<AnalogOutput, double> AnalogOutputs = new Dictionary<AnalogOutput, double>();
         public Crevis(Equipment equipment)
         {
-            this.IPAddress = "192.168.123.1";
+            this.IPAddress = equipment.systemParameter.CrevisIPAddress;
 
             foreach (DigitalInput inputItem in Enum.GetValues(typeof(DigitalInput)))
             {

@@ -44,9 +44,9 @@ namespace VALRAFEN.Module
             get
             {
                 bool fReturn = true;
-                fReturn &= _equipment.powerPmac.GetAxisStatus(PmacAxis.Y_Axis, PMAC.Acc24c2Pmac.AxisStatus.InPos);
-                fReturn &= _equipment.powerPmac.GetAxisStatus(PmacAxis.X_Axis, PMAC.Acc24c2Pmac.AxisStatus.InPos);
-                fReturn &= _equipment.powerPmac.GetAxisStatus(PmacAxis.T_Axis, PMAC.Acc24c2Pmac.AxisStatus.InPos);
+                fReturn &= _equipment.powerPmac.GetAxisStatus(PmacAxis.Y_Axis, AxisStatus.InPos);
+                fReturn &= _equipment.powerPmac.GetAxisStatus(PmacAxis.X_Axis, AxisStatus.InPos);
+                fReturn &= _equipment.powerPmac.GetAxisStatus(PmacAxis.T_Axis, AxisStatus.InPos);
                 return fReturn;
             }
         }

@@ -12,7 +12,7 @@ namespace VALRAFEN.UserInfo
 
         private readonly string _extension = ".xml";
 
-        private readonly string _filePath = "User\\";
+        private readonly string _filePath = "User/";
 
         private Dictionary<string, User> _users = new Dictionary<string, User>();
 
@@ -44,7 +44,7 @@ namespace VALRAFEN.UserInfo
 
         public void RefreshUsers()
         {
-            DirectoryInfo di = new DirectoryInfo("C:\\VALRAFEN\\Info\\" + _filePath);
+            DirectoryInfo di = new DirectoryInfo("C:/VALRAFEN/Info/" + _filePath);
 
             if (!di.Exists)
             {
@@ -91,7 +91,7 @@ namespace VALRAFEN.UserInfo
 
         public void SaveOrCreate(User user)
         {
-            SaveFile("C:\\VALRAFEN\\Info\\" + _filePath + user.Name + _extension, user);
+            SaveFile("C:/VALRAFEN/Info/" + _filePath + user.Name + _extension, user);
 
             if (Users.ContainsKey(user.Name))
             {
@@ -107,7 +107,7 @@ namespace VALRAFEN.UserInfo
 
         public void Delete(string userName)
         {
-            DeleteFile("C:\\VALRAFEN\\Info\\" + _filePath + userName + _extension);
+            DeleteFile("C:/VALRAFEN/Info/" + _filePath + userName + _extension);
             if (Users.ContainsKey(userName))
             {
                 Users.Remove(userName);

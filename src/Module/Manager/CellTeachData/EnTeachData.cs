@@ -3,6 +3,12 @@ namespace VALRAFEN.Module
     /// <summary> 티칭포지션의 각 축 스테이지 포지션 인덱스 </summary>        
     public enum EnTeachData
     {
+        Load = 0,
+        General = 1,
+        BeamProfilePosition = 2,
+        PowermeterPosition = 3,
+        Align = 4,
+
         LoadPosX = 0,
         CenterPosX = 1,
         BeamProfileX = 2,

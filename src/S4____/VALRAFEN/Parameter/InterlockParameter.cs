@@ -6,13 +6,13 @@ namespace VALRAFEN.Parameter
     public class InterlockParameter : XmlManager<InterlockParameter>
     {
         private readonly string _fileName = "InterlockParameter.xml";
-        private readonly string _filePath = @"Parameter\";
+        private readonly string _filePath = @"Parameter/";
         /// <summary>
         /// Генерация xml конфиг-файла с параметрами Если файл существует - обновление данных
         /// </summary>
         public void Refresh()
         {
-            DirectoryInfo dir = new DirectoryInfo(@"C:\VALRAFEN\Config\" + _filePath);
+            DirectoryInfo dir = new DirectoryInfo(@"C:/VALRAFEN/Config/" + _filePath);
             if (!dir.Exists)
             {
                 dir.Create();

@@ -13,18 +13,18 @@ namespace VALRAFEN
 
         public static EquipmentLogManager Instance => _instatnce.Value;
 
-        public static readonly string s_exceptionLogPath = "D:\\Log\\Exception\\";
-        public static readonly string s_alarmOccurredLogPath = "D:\\Log\\AlarmOccurred\\";
-        public static readonly string s_alarmChangedLogPath = "D:\\Log\\AlarmChanged\\";
-        public static readonly string s_tmcSequenceLogPath = "D:\\Log\\TmcSequence\\";
-        public static readonly string s_pmcSequenceLogPath = "D:\\Log\\PmcSequence\\";
-        public static readonly string s_buttonLogPath = "D:\\Log\\Button\\";
-        public static readonly string s_energyDropCheckLogPath = "D:\\Log\\EnergyDropCheck\\";
-        public static readonly string s_attenuatorCalLogPath = "D:\\Log\\AttenuatorCal\\";
-        public static readonly string s_processLogPath = "D:\\Log\\Process\\";
-        public static readonly string s_preAlignLogPath = "D:\\Log\\PreAlign\\";
-        public static readonly string s_energyMeterLogPath = "D:\\Log\\EnergyMeter\\";
-        public static readonly string s_energyMeasureLogPath = "D:\\Log\\EnergyMeasure\\";
+        public static readonly string s_exceptionLogPath = "D:/Log/Exception/";
+        public static readonly string s_alarmOccurredLogPath = "D:/Log/AlarmOccurred/";
+        public static readonly string s_alarmChangedLogPath = "D:/Log/AlarmChanged/";
+        public static readonly string s_tmcSequenceLogPath = "D:/Log/TmcSequence/";
+        public static readonly string s_pmcSequenceLogPath = "D:/Log/PmcSequence/";
+        public static readonly string s_buttonLogPath = "D:/Log/Button/";
+        public static readonly string s_energyDropCheckLogPath = "D:/Log/EnergyDropCheck/";
+        public static readonly string s_attenuatorCalLogPath = "D:/Log/AttenuatorCal/";
+        public static readonly string s_processLogPath = "D:/Log/Process/";
+        public static readonly string s_preAlignLogPath = "D:/Log/PreAlign/";
+        public static readonly string s_energyMeterLogPath = "D:/Log/EnergyMeter/";
+        public static readonly string s_energyMeasureLogPath = "D:/Log/EnergyMeasure/";
 
         public delegate void AddProcessLogEvent(string logData);
         public event AddProcessLogEvent ProcessLogAdded;

@@ -12,7 +12,7 @@ namespace VALRAFEN
         private string _logName;
         private string _logPath;
 
-        public LogCreater(string logName, string logPath = @"D:\Log\")
+        public LogCreater(string logName, string logPath = @"D:/Log/")
         {
             _logName = logName;
             _logPath = logPath;
@@ -37,10 +37,10 @@ namespace VALRAFEN
 
             rollingFileAppender.LockingModel = new log4net.Appender.FileAppender.MinimalLock();
 
-            rollingFileAppender.File = _logPath + "\\";
+            rollingFileAppender.File = _logPath + "/";
             rollingFileAppender.AppendToFile = true;
             //롤링 info.2012-06-22-09.log 처럼 날짜가 다르다면 그 날짜로 끊는다. 2012-06-22-09-30
-            rollingFileAppender.DatePattern = @"yyyy\\MM\\'" + _logName + "'_dd'.log'";
+            rollingFileAppender.DatePattern = @"yyyy\/MM\/'" + _logName + "'_dd'.log'";
             //"롤링 스타일"을 수행합니다.Composite인 경우 Size와 Date가 함께 작동합니다.
             rollingFileAppender.RollingStyle = log4net.Appender.RollingFileAppender.RollingMode.Composite;
             //마지막 로그 파일을 제외하고 파일 수를 제한합니다.size가 없으면 무한대입니다.%r은 뒤집혀 제한을 포함합니다.

@@ -5,6 +5,7 @@ namespace VALRAFEN.Module
         Y_Axis = 0,
         X_Axis = 1,
         T_Axis = 2,
-        enMax
+        enMax,
+        MAX_AXIS = enMax
     }
 }

@@ -55,7 +55,7 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
         public List<AttenuatorCalData> _attenuatorCalDatas { get; set; }    // Attenuator Data
 
         private readonly string _fileName = "AttenuatorCalInfo.xml";           // 파일 명
-        private readonly string _filePath = @"AttenuatorCalInfo\";                 // 경로
+        private readonly string _filePath = @"AttenuatorCalInfo/";                 // 경로
 
         public AttenuatorCalInfo()
         {
@@ -64,7 +64,7 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
 
         public void Refresh()
         {
-            DirectoryInfo di = new DirectoryInfo(@"C:\VALRAFEN\Info\" + _filePath);   // 경로 확인
+            DirectoryInfo di = new DirectoryInfo(@"C:/VALRAFEN/Info/" + _filePath);   // 경로 확인
             if (!di.Exists) // 경로가 존재하는지 확인
             {
                 di.Create();    // Directory 생성
@@ -189,7 +189,7 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
 
             _attenuatorCalDatas.AddRange(attenuatorCalDatas);
 
-            SaveFile(@"C:\VALRAFEN\Info\" + _filePath + _fileName, this);
+            SaveFile(@"C:/VALRAFEN/Info/" + _filePath + _fileName, this);
 
             // csv 형태로 Attenuator 계산 파일 저장
             try

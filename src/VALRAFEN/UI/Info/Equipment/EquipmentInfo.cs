@@ -10,7 +10,7 @@ namespace VALRAFEN.Info.EquipmentInfo
         public DateTime AttenuatorCalDate { get; set; }
 
         private readonly string _fileName = "EquipmentInfo.xml";           // 파일 명
-        private readonly string _filePath = @"Equipment\";                 // 경로
+        private readonly string _filePath = @"Equipment/";                 // 경로
 
         public EquipmentInfo()
         {
@@ -20,7 +20,7 @@ namespace VALRAFEN.Info.EquipmentInfo
 
         public void Refresh()
         {
-            DirectoryInfo di = new DirectoryInfo(@"C:\VALRAFEN\Info\" + _filePath);   // 경로 확인
+            DirectoryInfo di = new DirectoryInfo(@"C:/VALRAFEN/Info/" + _filePath);   // 경로 확인
             if (!di.Exists) // 경로가 존재하는지 확인
             {
                 di.Create();    // Directory 생성
@@ -45,13 +45,13 @@ namespace VALRAFEN.Info.EquipmentInfo
         public void SetEnergyDropCheckDate()
         {
             EnergyDropCheckDate = DateTime.Now;
-            SaveFile(@"C:\VALRAFEN\Info\" + _filePath + _fileName, this);
+            SaveFile(@"C:/VALRAFEN/Info/" + _filePath + _fileName, this);
         }
 
         public void SetAttenuatorCalDate()
         {
             AttenuatorCalDate = DateTime.Now;
-            SaveFile(@"C:\VALRAFEN\Info\" + _filePath + _fileName, this);
+            SaveFile(@"C:/VALRAFEN/Info/" + _filePath + _fileName, this);
         }
     }
 }

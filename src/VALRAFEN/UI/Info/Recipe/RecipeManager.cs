@@ -12,7 +12,7 @@ namespace VALRAFEN.Info.RecipeInfo
         public Dictionary<string, Recipe> Recipes { get => _recipes; set => _recipes = value; }
 
         private readonly string _extension = ".xml";    // 파일 확장자
-        private readonly string _filePath = @"Recipe\";     // Recipe 경로
+        private readonly string _filePath = @"Recipe/";     // Recipe 경로
 
         private Dictionary<string, Recipe> _recipes = new Dictionary<string, Recipe>();   // Recipe File 관리 목록
       
@@ -28,7 +28,7 @@ namespace VALRAFEN.Info.RecipeInfo
         /// </summary>
         public void RefreshRecipes()
         {
-            DirectoryInfo di = new DirectoryInfo(@"C:\VALRAFEN\Info\" + _filePath);   // 경로 확인
+            DirectoryInfo di = new DirectoryInfo(@"C:/VALRAFEN/Info/" + _filePath);   // 경로 확인
             if (!di.Exists) // 경로가 존재하는지 확인
             {
                 di.Create();    // Directory 생성
@@ -56,7 +56,7 @@ namespace VALRAFEN.Info.RecipeInfo
 
         public void SaveOrCreate(Recipe recipe)
         {
-            SaveFile(@"C:\VALRAFEN\Info\" + _filePath + recipe.Name + _extension, recipe);   // Recipe를 File로 Save
+            SaveFile(@"C:/VALRAFEN/Info/" + _filePath + recipe.Name + _extension, recipe);   // Recipe를 File로 Save
 
             // Save한 Recipe 파일이 Memory에 있는지 확인 후 추가하거나 덮어쓰기 한다
             if (Recipes.ContainsKey(recipe.Name))
@@ -71,7 +71,7 @@ namespace VALRAFEN.Info.RecipeInfo
 
         public void Delete(string recipeName)
         {
-            DeleteFile("C:\\VALRAFEN\\Info\\" + _filePath + recipeName + _extension); // Recipe File 제거
+            DeleteFile("C:/VALRAFEN/Info/" + _filePath + recipeName + _extension); // Recipe File 제거
 
             // Memory에 등록된 제거할 Recipe 파일을 제거
             if (Recipes.ContainsKey(recipeName))

@@ -5,6 +5,20 @@ namespace VALRAFEN.Module.RTC5
 {
     public partial class RTC5Wrap
     {
+        public delegate void execute_listDelegate(uint ListNo);
+        public delegate void fly_returnDelegate(int X,int Y);
+        public delegate void get_encoderDelegate(out int Encoder0,out int Encoder1);
+        public delegate uint get_errorDelegate();
+        public delegate void get_statusDelegate(out uint Status,out uint Pos);
+        public delegate int get_valueDelegate(uint Signal);
+        public delegate void home_positionDelegate(int XHome,int YHome);
+        public delegate uint init_rtc5_dllDelegate();
+        public delegate void jump_absDelegate(int X,int Y);
+        public delegate void laser_signal_offDelegate();
+        public delegate void laser_signal_onDelegate();
+        public delegate uint load_correction_fileDelegate(string Name,uint No,uint Dim);
+        public delegate uint load_program_fileDelegate(string Path);
+        public delegate void mark_absDelegate(int X,int Y);
         public delegate void n_micro_vector_absDelegate(uint CardNo,int X,int Y,int LasOn,int LasOf);
         public delegate void n_micro_vector_abs_3dDelegate(uint CardNo,int X,int Y,int Z,int LasOn,int LasOf);
         public delegate void n_micro_vector_relDelegate(uint CardNo,int dX,int dY,int LasOn,int LasOf);
@@ -326,5 +340,17 @@ namespace VALRAFEN.Module.RTC5
         public delegate uint set_auto_laser_controlDelegate(uint Ctrl,uint Value,uint Mode,uint MinValue,uint MaxValue);
         public delegate uint set_auto_laser_paramsDelegate(uint Ctrl,uint Value,uint MinValue,uint MaxValue);
         public delegate void set_auto_laser_params_listDelegate(uint Ctrl,uint Value,uint MinValue,uint MaxValue);
+        public delegate void set_end_of_listDelegate();
+        public delegate void set_fly_xDelegate(double ScaleX);
+        public delegate void set_fly_yDelegate(double ScaleY);
+        public delegate void set_jump_speedDelegate(double Speed);
+        public delegate void set_laser_controlDelegate(uint Ctrl);
+        public delegate void set_laser_delaysDelegate(int LaserOnDelay,uint LaserOffDelay);
+        public delegate void set_laser_timingDelegate(uint HalfPeriod,uint PulseLength1,uint PulseLength2,uint TimeBase);
+        public delegate void set_mark_speedDelegate(double Speed);
+        public delegate void set_rot_centerDelegate(int X,int Y);
+        public delegate void set_scanner_delaysDelegate(uint Jump,uint Mark,uint Polygon);
+        public delegate void set_start_listDelegate(uint ListNo);
+        public delegate void stop_executionDelegate();
     }
 }

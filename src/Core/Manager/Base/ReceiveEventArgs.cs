@@ -1,4 +1,0 @@
-namespace VALRAFEN.Base
-{
-    public delegate void ReceivedEvent(object obj, ReceiveEventArgs e);
-}

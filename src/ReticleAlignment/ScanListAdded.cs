@@ -1,5 +1,0 @@
-namespace VALRAFEN.Module
-{
-    public delegate void ScanListAdded(Coord coord);
-
-}
