@@ -78,7 +78,7 @@ namespace VALRAFEN.Alarm
                 fs.Close();
             }
 
-            string[] rows = result.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] rows = result.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string rowData in rows)
             {
                 Alarm alarm = new Alarm();

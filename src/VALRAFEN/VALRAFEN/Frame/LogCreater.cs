@@ -37,7 +37,7 @@ namespace VALRAFEN
 
             rollingFileAppender.LockingModel = new log4net.Appender.FileAppender.MinimalLock();
 
-            rollingFileAppender.File = _logPath + "/";
+            rollingFileAppender.File = System.IO.Path.GetFullPath(_logPath) + "/";
             rollingFileAppender.AppendToFile = true;
             //롤링 info.2012-06-22-09.log 처럼 날짜가 다르다면 그 날짜로 끊는다. 2012-06-22-09-30
             rollingFileAppender.DatePattern = @"yyyy\/MM\/'" + _logName + "'_dd'.log'";

@@ -196,6 +196,7 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
             {
                 DateTime dtNow = DateTime.Now;
 
+                Directory.CreateDirectory(EquipmentLogManager.s_attenuatorCalLogPath);
                 string path = EquipmentLogManager.s_attenuatorCalLogPath + "AttenuatorCalData_" + dtNow.ToString("yyMMdd_HHmmss") + ".csv";
 
                 using (FileStream fslog = File.Open(path, FileMode.CreateNew, FileAccess.Write, FileShare.ReadWrite))

@@ -138,6 +138,7 @@ namespace VALRAFEN.Info.RecipeInfo
             this.AccTime = 100.0;                               // Acc Time Default Value 설정 (ms)
 
             this.SetProcessData();                              // ProcessInfo Data 설정
+            this.ProcessList.Clear();                           // Clone, Xml 리딩 시 빈 영역의 Line 이 남지 않도록 초기화
         }
 
         /// <summary>
@@ -750,6 +751,8 @@ namespace VALRAFEN.Info.RecipeInfo
             processInfo.Energy = this.Energy;                                               // Laser 의 Energy Power
 
             processInfo.IsProcessEnable = this.IsProcessEnable;                             // Scanner 가 Process 할 수 있는 상태인지 정보
+            processInfo.ProcessLength = this.ProcessLength;                                 // Scanner 가 Process 할 길이
+            processInfo.AccTime = this.AccTime;                                             // Scanner 가속도에 소요되는 시간
 
             foreach (Coord coord in this.ProcessList)                                       // Process 할 라인 리스트 Copy
             {

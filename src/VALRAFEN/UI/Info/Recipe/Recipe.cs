@@ -65,6 +65,7 @@ namespace VALRAFEN.Info.RecipeInfo
             processInfo.DistanceFromCenterToPrimaryFlat = this.DistanceFromCenterToPrimaryFlat; // Process Info 에 중심에서 Primary Flat 까지의 거리 설정
             processInfo.EdgeRound = this.EdgeRound;             // Process Info 에 Edge Round 기준 설정
             processInfo.BeamWidth = this.BeamWidth;
+            processInfo.BeamHeight = this.BeamHeight;
 
             this.ProcessInfoList.Add(processInfo.Clone());
         }
@@ -84,7 +85,7 @@ namespace VALRAFEN.Info.RecipeInfo
             recipe.EdgeRound = this.EdgeRound;                  // Edge Round 기준 설정
             recipe.BeamWidth = this.BeamWidth;
             recipe.BeamHeight = this.BeamHeight;
-            recipe.ProcessInfoList.AddRange(this.ProcessInfoList);  // ProcessInfo 리스트 설정
+            recipe.ProcessInfoList.AddRange(this.ProcessInfoList.Select(p => p.Clone()));  // ProcessInfo 리스트 설정
 
             return recipe;
         }
