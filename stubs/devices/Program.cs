@@ -28,6 +28,8 @@ namespace VALRAFEN.StandIns
             }
 
             // Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
+            Start(() => new CrevisStandIn());
+            Start(() => new VisionStandIn());
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;

@@ -124,7 +124,7 @@ namespace VALRAFEN.Module
                             case (short)VisionToControlCommand.WAFER_DETECTION_READY_ACK:
                                 break;
                             case (short)VisionToControlCommand.WAFER_DETECTION_READY_END_ACK:
-                                SendInspReadyEndAck();
+                                SendWaferDetectionReadyEndAck();
                                 break;
                             case (short)VisionToControlCommand.WAFER_DETECTION_START_ACK:
                                 break;
@@ -454,7 +454,7 @@ namespace VALRAFEN.Module
             Array.Copy(recvData, start_index, recipeName, 0, recipeName.Length);
             start_index += recipeName.Length;
 
-            string _recipeName = BitConverter.ToString(recipeName, 0);
+            string _recipeName = System.Text.Encoding.ASCII.GetString(recipeName).TrimEnd('\0');
             value = new InspReadyEnd(_recipeName);
         }
 
@@ -528,7 +528,7 @@ namespace VALRAFEN.Module
             Array.Copy(recvData, start_index, recipeName, 0, recipeName.Length);
             start_index += recipeName.Length;
 
-            string _recipeName = BitConverter.ToString(recipeName, 0);
+            string _recipeName = System.Text.Encoding.ASCII.GetString(recipeName).TrimEnd('\0');
             value = new RecipeUpdate(_recipeName);
         }
 
