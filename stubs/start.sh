@@ -16,6 +16,7 @@ dotnet build "$root/stubs/devices/Devices.csproj" -v quiet -nologo
 out="$root/src/bin/Debug/net10.0"
 
 mkdir -p "$run/C:/VALRAFEN/Config/Parameter" "$run/dev"
+cp -rn "$out/C:" "$run/"   # shipped data files (MotorData.xml, Scanner.xml); saved ones are kept
 # The Crevis remote I/O is reached on this machine (its stand-in listens on 127.0.0.1:502).
 [ -f "$run/C:/VALRAFEN/Config/Parameter/SystemParameter.xml" ] ||
   echo '<SystemParameter><CrevisIPAddress>127.0.0.1</CrevisIPAddress></SystemParameter>' > "$run/C:/VALRAFEN/Config/Parameter/SystemParameter.xml"

@@ -15,6 +15,7 @@ namespace VALRAFEN.Tests
 
         public RunFolder()
         {
+            Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(System.IO.Path.Combine(AppContext.BaseDirectory, "C:"), System.IO.Path.Combine(Path, "C:"));
             Directory.CreateDirectory(System.IO.Path.Combine(Path, "C:/VALRAFEN/Config/Parameter"));
             File.WriteAllText(System.IO.Path.Combine(Path, "C:/VALRAFEN/Config/Parameter/SystemParameter.xml"),
                 "<SystemParameter><CrevisIPAddress>127.0.0.1</CrevisIPAddress></SystemParameter>");

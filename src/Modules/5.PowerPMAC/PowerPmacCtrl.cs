@@ -278,7 +278,7 @@ namespace VALRAFEN.Module
                     return false;
                 }
 
-                byte[] bCommand = System.Text.Encoding.ASCII.GetBytes(Command);
+                byte[] bCommand = System.Text.Encoding.ASCII.GetBytes(Command + "\0");
                 byte[] bResponse = new byte[1024];
                 
 

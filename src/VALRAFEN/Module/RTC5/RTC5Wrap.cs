@@ -1,3 +1,7 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+
 namespace VALRAFEN.Module.RTC5
 {
     public partial class RTC5Wrap
@@ -15,6 +19,19 @@ namespace VALRAFEN.Module.RTC5
         private const string DLL_NAMEx86 = "RTC5DLL.dll";
 
         private const string DLL_NAMEx64 = "RTC5DLLx64.dll";
+
+        /// <summary> RTC5 DLL 을 Load 하고, Export 가 있는 Delegate Field 를 같은 이름의 함수에 연결한다 </summary>
+        static RTC5Wrap()
+        {
+            string dllName = Environment.Is64BitProcess ? DLL_NAMEx64 : DLL_NAMEx86;
+            if (!NativeLibrary.TryLoad(dllName, typeof(RTC5Wrap).Assembly, null, out IntPtr handle)) return;
+
+            foreach (FieldInfo field in typeof(RTC5Wrap).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (NativeLibrary.TryGetExport(handle, field.Name, out IntPtr address))
+                    field.SetValue(null, Marshal.GetDelegateForFunctionPointer(address, field.FieldType));
+            }
+        }
 
         public static RTC5Wrap.init_rtc5_dllDelegate init_rtc5_dll;
 
