@@ -1636,7 +1636,7 @@ namespace VALRAFEN.Module
         /// </summary>
         public void Stop()
         {
-            var sRead = ":0106" + "000C" + "0000" + "EB" + "\r\n";
+            var sRead = ":0106" + "000C" + "0000" + "ED" + "\r\n";
 
             var clist = this.WriteRead(sRead);
         }

@@ -28,6 +28,10 @@ namespace VALRAFEN.StandIns
             }
 
             // Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
+            Start(() => new E5CCStandIn(Path.Combine(dev, "COM6")));
+            Start(() => new FFUStandIn(Path.Combine(dev, "COM8")));
+            Start(() => new ChillerStandIn(Path.Combine(dev, "COM10")));
+            Start(() => new PiLaserStandIn(Path.Combine(dev, "COM12")));
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;

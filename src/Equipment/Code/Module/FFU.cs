@@ -27,6 +27,7 @@ namespace VALRAFEN.Module
             this.serialPort.Parity = Parity.None;
             this.serialPort.DataBits = 8;
             this.serialPort.StopBits = StopBits.One;
+            this.serialPort.Encoding = Encoding.Latin1; // ACK 0xB9 수신 (ASCII 는 0x80 이상을 '?' 로 바꾼다)
 
             this.Terminator = null;
             this.FFU_Status = new Dictionary<int, FFUStatus>();

@@ -182,7 +182,7 @@ namespace VALRAFEN.Module
         {
             if (CurrentPiLaserStatus.CurrentBoardFaults.Main)
             {
-                _equipment.alarmManager.Occur(AlarmCode.AL_0103_LASER_SOFT_FAULT_LOW_EXT_FREQUENCY);
+                _equipment.alarmManager.Occur(AlarmCode.AL_0104_LASER_BOARD_FAULT_MAIN);
             }
 
             if (CurrentPiLaserStatus.CurrentBoardFaults.Common)
@@ -1125,7 +1125,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.DutyControlMode = (DutyControlModeType)(data[0] == 1 ? 0 : 1);
+            _currentPiLaserStatus.DutyControlMode = (DutyControlModeType)(data[0] == 1 ? 1 : 0);
             return true;
         }
 
