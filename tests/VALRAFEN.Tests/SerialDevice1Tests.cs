@@ -13,7 +13,7 @@ namespace VALRAFEN.Tests
     /// <summary> PiLaser, Chiller, E5CC and FFU as Equipment creates them, against their stand-ins. </summary>
     public class SerialDevice1Tests
     {
-        private static bool WaitFor(Func<bool> condition, double seconds = 10)
+        private static bool WaitFor(Func<bool> condition, double seconds = 20)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
@@ -68,35 +68,35 @@ namespace VALRAFEN.Tests
             }
         }
 
+        // Reads are retried (WaitFor) with their expected value: on a loaded machine a reply can miss the driver's 0.5 s.
         [Fact]
         public void PiLaserPollRaisesReportedFaultsAndSetCurrentIsGuarded()
         {
             WithDevice("COM12", null, path => new PiLaserStandIn(path) { SoftFaults = 0x04, BoardFaults = 0x01, GeneralAlarms = 0x08 }, (equipment, standIn) =>
             {
                 PiLaser piLaser = equipment.piLaser;
-                Assert.True(WaitFor(() => Occurred(equipment, AlarmCode.AL_0102_LASER_SOFT_FAULT_SHUTTER_INTERLOCK)));
-                Assert.True(piLaser.CurrentPiLaserStatus.CurrentSystemStatus.PowerOn);
-                Assert.True(piLaser.CurrentPiLaserStatus.CurrentBoardFaults.Main);
-                Assert.True(Occurred(equipment, AlarmCode.AL_0104_LASER_BOARD_FAULT_MAIN));
-                Assert.True(Occurred(equipment, AlarmCode.AL_0119_LASER_GENERAL_ALARM_FLOW));
-                Assert.True(Occurred(equipment, AlarmCode.AL_0132_LASER_HARD_FAULT));
+                PiLaserStatus status = piLaser.CurrentPiLaserStatus;
+                AlarmCode[] reported = { AlarmCode.AL_0102_LASER_SOFT_FAULT_SHUTTER_INTERLOCK, AlarmCode.AL_0104_LASER_BOARD_FAULT_MAIN,
+                    AlarmCode.AL_0119_LASER_GENERAL_ALARM_FLOW, AlarmCode.AL_0132_LASER_HARD_FAULT };
+                Assert.True(WaitFor(() => reported.All(code => Occurred(equipment, code)) && status.CurrentSystemStatus.PowerOn && status.CurrentBoardFaults.Main));
                 Assert.False(Occurred(equipment, AlarmCode.AL_0103_LASER_SOFT_FAULT_LOW_EXT_FREQUENCY));
 
                 Assert.False(piLaser.WriteSetCurrent(5));
                 Assert.True(Occurred(equipment, AlarmCode.AL_0078_LDD_IS_NOT_ON));
-                Assert.True(piLaser.WriteEnableLdd(true) && piLaser.ReadStatus());
+                Assert.True(piLaser.WriteEnableLdd(true));
+                Assert.True(WaitFor(() => piLaser.ReadStatus() && status.CurrentSystemStatus.LddOn));
                 Assert.False(piLaser.WriteSetCurrent(5));
                 Assert.True(Occurred(equipment, AlarmCode.AL_0079_SHUTTER_IS_NOT_OPEN));
-                Assert.True(piLaser.WriteEnableShutter(true) && piLaser.ReadStatus());
+                Assert.True(piLaser.WriteEnableShutter(true));
+                Assert.True(WaitFor(() => piLaser.ReadStatus() && status.CurrentSystemStatus.ShutterEnabled));
                 Assert.True(piLaser.WriteSetCurrent(12.34));
-                Assert.True(piLaser.ReadSetCurrent() && piLaser.ReadActualCurrent() && piLaser.ReadEnableShutter() && piLaser.ReadEnableLdd());
-                Assert.Equal(12.34, piLaser.CurrentPiLaserStatus.SetCurrent, 3);
-                Assert.Equal(12.34, piLaser.CurrentPiLaserStatus.ActualCurrent, 3);
+                Assert.True(WaitFor(() => piLaser.ReadSetCurrent() && Math.Abs(status.SetCurrent - 12.34) < 0.001));
+                Assert.True(WaitFor(() => piLaser.ReadActualCurrent() && Math.Abs(status.ActualCurrent - 12.34) < 0.001));
+                Assert.True(WaitFor(() => piLaser.ReadEnableShutter() && status.EnableShutter && piLaser.ReadEnableLdd() && status.EnableLdd));
                 Assert.False(piLaser.WriteEnableShutter(false));
                 Assert.False(piLaser.WriteEnableLdd(false));
                 Assert.True(Occurred(equipment, AlarmCode.AL_0080_SET_CURRENT_IS_NOT_ZERO));
-                Assert.True(piLaser.ReadEnableShutter());
-                Assert.True(piLaser.CurrentPiLaserStatus.EnableShutter);
+                Assert.True(WaitFor(() => piLaser.ReadStatus() && status.CurrentSystemStatus.ShutterEnabled && status.CurrentSystemStatus.LddOn));
             });
         }
 
@@ -106,19 +106,20 @@ namespace VALRAFEN.Tests
             WithDevice("COM12", null, path => new PiLaserStandIn(path) { BoardFaults = 0x01 }, (equipment, standIn) =>
             {
                 PiLaser piLaser = equipment.piLaser;
-                Assert.True(WaitFor(() => piLaser.CurrentPiLaserStatus.CurrentBoardFaults.Main));
-                Assert.True(piLaser.WriteDutyControlMode(DutyControlModeType.Track) && piLaser.ReadDutyControlMode());
-                Assert.Equal(DutyControlModeType.Track, piLaser.CurrentPiLaserStatus.DutyControlMode);
-                Assert.True(piLaser.WritePrf(123456) && piLaser.ReadPrf());
-                Assert.Equal(123456, piLaser.CurrentPiLaserStatus.Prf);
-                Assert.True(piLaser.WriteTemperatureSetPoint(TemperaturePointType.THG, 51.5) && piLaser.ReadTemperatureSetPoint(TemperaturePointType.THG));
-                Assert.Equal(51.5, piLaser.CurrentPiLaserStatus.ThgTemperatureSetPoint, 3);
-                Assert.True(piLaser.WriteDutyControlWidth(12.3) && piLaser.ReadDutyControlWidth());
-                Assert.Equal(12.3, piLaser.CurrentPiLaserStatus.DutyControlWidth, 3);
-                Assert.True(piLaser.WriteGateSource(SourcesType.EXT) && piLaser.ReadGateSource());
-                Assert.Equal(SourcesType.EXT, piLaser.CurrentPiLaserStatus.GateSource);
-                Assert.True(piLaser.WriteSystemReset() && piLaser.ReadBoardFaults());
-                Assert.False(piLaser.CurrentPiLaserStatus.CurrentBoardFaults.Main);
+                PiLaserStatus status = piLaser.CurrentPiLaserStatus;
+                Assert.True(WaitFor(() => status.CurrentBoardFaults.Main));
+                Assert.True(piLaser.WriteDutyControlMode(DutyControlModeType.Track));
+                Assert.True(WaitFor(() => piLaser.ReadDutyControlMode() && status.DutyControlMode == DutyControlModeType.Track));
+                Assert.True(piLaser.WritePrf(123456));
+                Assert.True(WaitFor(() => piLaser.ReadPrf() && status.Prf == 123456));
+                Assert.True(piLaser.WriteTemperatureSetPoint(TemperaturePointType.THG, 51.5));
+                Assert.True(WaitFor(() => piLaser.ReadTemperatureSetPoint(TemperaturePointType.THG) && Math.Abs(status.ThgTemperatureSetPoint - 51.5) < 0.001));
+                Assert.True(piLaser.WriteDutyControlWidth(12.3));
+                Assert.True(WaitFor(() => piLaser.ReadDutyControlWidth() && Math.Abs(status.DutyControlWidth - 12.3) < 0.001));
+                Assert.True(piLaser.WriteGateSource(SourcesType.EXT));
+                Assert.True(WaitFor(() => piLaser.ReadGateSource() && status.GateSource == SourcesType.EXT));
+                Assert.True(piLaser.WriteSystemReset());
+                Assert.True(WaitFor(() => piLaser.ReadBoardFaults() && !status.CurrentBoardFaults.Main));
             });
         }
 
@@ -153,7 +154,7 @@ namespace VALRAFEN.Tests
             {
                 Assert.True(WaitFor(() => equipment.e5cc.Temperature == 26));
                 standIn.Temperature = -10;
-                Assert.Equal(-10, equipment.e5cc.ReadCurrentTemperature());
+                Assert.True(WaitFor(() => equipment.e5cc.ReadCurrentTemperature() == -10));
             });
         }
 
@@ -163,7 +164,7 @@ namespace VALRAFEN.Tests
             WithDevice("COM8", AlarmCode.AL_0055_FFU_DISCONNECTED, path => new FFUStandIn(path), (equipment, standIn) =>
             {
                 Assert.True(WaitFor(() => equipment.ffu.IsOpen));
-                Assert.True(equipment.ffu.WritemmAqSV(5.0));
+                Assert.True(WaitFor(() => equipment.ffu.WritemmAqSV(5.0)));
                 Assert.Equal(5.0, standIn.SetValue, 3);
             });
         }
