@@ -27,7 +27,10 @@ namespace VALRAFEN.StandIns
                 }
             }
 
-            // Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
+            Start(() => new PowerMeterStandIn(Path.Combine(dev, "COM3")));
+            Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
+            Start(() => new GR200StandIn(Path.Combine(dev, "COM7")));
+            Start(() => new AttenuatorStandIn(Path.Combine(dev, "COM11")));
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;
