@@ -27,13 +27,16 @@ namespace VALRAFEN.StandIns
                 }
             }
 
-            // Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
             Start(() => new CrevisStandIn());
             Start(() => new VisionStandIn());
             Start(() => new E5CCStandIn(Path.Combine(dev, "COM6")));
             Start(() => new FFUStandIn(Path.Combine(dev, "COM8")));
             Start(() => new ChillerStandIn(Path.Combine(dev, "COM10")));
             Start(() => new PiLaserStandIn(Path.Combine(dev, "COM12")));
+            Start(() => new PowerMeterStandIn(Path.Combine(dev, "COM3")));
+            Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
+            Start(() => new GR200StandIn(Path.Combine(dev, "COM7")));
+            Start(() => new AttenuatorStandIn(Path.Combine(dev, "COM11")));
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;
