@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using VALRAFEN.Info.AttenuatorCalInfo;
 using VALRAFEN.Info.FoupInfo;
 using VALRAFEN.Info.WaferInfo;
@@ -44,6 +45,31 @@ namespace VALRAFEN
         public Chiller chiller;
         public E5CC e5cc;
         public FFU ffu;
+        public Robot robot;
+
+        #endregion
+
+        #region Sequence
+
+        public Sequence sequence;
+
+        Thread t_sequence;
+
+        /// <summary> 반복 가동 : 끝난 Foup 을 다시 Ready 로 하여 계속 가동한다 (호출하는 쪽이 설정) </summary>
+        public bool IsAutoRun { get; set; }
+
+        /// <summary> 가동 정지 : 지금 Wafer 를 마치고 Foup 을 끝낸다 (호출하는 쪽이 설정) </summary>
+        public bool IsRunStop { get; set; }
+
+        public bool IsEnergyDropCheckRun
+        {
+            get { return (int)Sequence.PmcSteps.EnergyDropCheckStart <= (int)sequence.PmcStep && (int)sequence.PmcStep <= (int)Sequence.PmcSteps.EnergyDropCheckEnd; }
+        }
+
+        public bool IsAttenuatorCalRun
+        {
+            get { return (int)Sequence.PmcSteps.AttenuatorCalStart <= (int)sequence.PmcStep && (int)sequence.PmcStep <= (int)Sequence.PmcSteps.AttenuatorCalEnd; }
+        }
 
         #endregion
 
@@ -90,6 +116,59 @@ namespace VALRAFEN
             chiller = new Chiller(this);
             e5cc = new E5CC(this);
             ffu = new FFU(this);
+            robot = new Robot(this);
+
+            sequence = new Sequence(this);
+            t_sequence = new Thread(sequenceUpdate);
+            t_sequence.Start();
+        }
+
+        /// <summary> Energy Drop Check 날짜가 SettingParameter.EnergyDropCheckCycle (시간) 보다 오래되었다 </summary>
+        public bool IsEnergyDropCheckTime()
+        {
+            return (DateTime.Now - equipmentInfo.EnergyDropCheckDate).TotalHours > settingParameterManager.SettingParameter.EnergyDropCheckCycle;
+        }
+
+        /// <summary> Attenuator Cal 날짜가 SettingParameter.AttenuatorCalCycle (시간) 보다 오래되었다 </summary>
+        public bool IsAttenuatorCalTime()
+        {
+            return (DateTime.Now - equipmentInfo.AttenuatorCalDate).TotalHours > settingParameterManager.SettingParameter.AttenuatorCalCycle;
+        }
+
+        /// <summary> TMC, PMC 는 Step 을 공유하므로 한 Thread 에서 돌린다 </summary>
+        private void sequenceUpdate()
+        {
+            while (!IsDisposed)
+            {
+                try
+                {
+                    Thread.Sleep(10);
+
+                    // Sequence 는 Scanner 의 Busy, Laser On 을 읽기만 한다
+                    scanner.GetBusy();
+                    scanner.GetLaserOn();
+
+                    // TMC 는 Check 할 때가 지나면 ChamberStatusCheck 에서 기다리므로 PMC 가 쉬면 Check 를 시작한다
+                    if (sequence.PmcStep == Sequence.PmcSteps.Wait)
+                    {
+                        if (IsEnergyDropCheckTime())
+                        {
+                            sequence.EnergyDropCheckStart();
+                        }
+                        else if (IsAttenuatorCalTime())
+                        {
+                            sequence.AttenuatorCalStart();
+                        }
+                    }
+
+                    sequence.TmcSequence();
+                    sequence.PmcSequence();
+                }
+                catch (Exception ex)
+                {
+                    EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace);
+                }
+            }
         }
 
         /// <summary> UI 가 없으므로 Message 를 Console 과 Process Log 에 남긴다 </summary>

@@ -28,6 +28,7 @@ namespace VALRAFEN.StandIns
             }
 
             // Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
+            Start(() => new RobotStandIn(Path.Combine(dev, "COM5")));
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;

@@ -940,7 +940,7 @@ namespace VALRAFEN
                     {
                         _currentRecipe = _equipment.recipeManager.GetRecipe(recipeName);
                         
-                        RecipeExcuted?.BeginInvoke(_currentRecipe, null, null);
+                        System.Threading.Tasks.Task.Run(() => RecipeExcuted?.Invoke(_currentRecipe));
                         if (_currentRecipe.ProcessInfoList.Count > 0)
                         {
                             _processNum = 0;
@@ -1588,7 +1588,9 @@ namespace VALRAFEN
                     }
                     break;
                 case PmcSteps.ProcessEnd:
-                    ProcessInfoExcuted?.BeginInvoke(_processInfo, _processNum, null, null);
+                    Info.RecipeInfo.ProcessInfo processInfo = _processInfo;
+                    int processInfoIndex = _processNum;
+                    System.Threading.Tasks.Task.Run(() => ProcessInfoExcuted?.Invoke(processInfo, processInfoIndex));
                     EquipmentLogManager.Instance.WriteProcessLog(string.Format("Process ({0}) end", _processNum + 1));
                     _processNum++;
                     if (_currentRecipe.ProcessInfoList.Count == _processNum)
