@@ -37,6 +37,7 @@ namespace VALRAFEN.StandIns
             Start(() => new PreAlignerStandIn(Path.Combine(dev, "COM4")));
             Start(() => new GR200StandIn(Path.Combine(dev, "COM7")));
             Start(() => new AttenuatorStandIn(Path.Combine(dev, "COM11")));
+            Start(() => new RobotStandIn(Path.Combine(dev, "COM5")));
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;
