@@ -155,6 +155,7 @@ namespace VALRAFEN.Module
                         {
                             throw new TimeoutException("receieve timeout");
                         }
+                        Thread.Sleep(1);
                     }
                     return rtn;
                 }
@@ -242,6 +243,7 @@ namespace VALRAFEN.Module
                         {
                             throw new TimeoutException(serialPort.PortName + " Port Receieve Timeout");
                         }
+                        Thread.Sleep(1);
                     }
                     return rtn;
                 }
@@ -315,6 +317,7 @@ namespace VALRAFEN.Module
                         {
                             throw new TimeoutException(serialPort.PortName + " Port Receieve Timeout");
                         }
+                        Thread.Sleep(1);
                     }
                 }
                 catch (Exception e)

@@ -1285,6 +1285,7 @@ namespace VALRAFEN.Module
 
                     while ((DateTime.Now - checkDate).TotalSeconds < 0.1)
                     {
+                        Thread.Sleep(1);
                     }
 
                     string log_text = string.Empty;
@@ -1361,6 +1362,7 @@ namespace VALRAFEN.Module
 
                     while ((DateTime.Now - checkDate).TotalSeconds < 0.1)
                     {
+                        Thread.Sleep(1);
                     }
 
                     string dataString;
