@@ -107,6 +107,15 @@ namespace VALRAFEN
             crevis = new Crevis(this);
             powerPmac = new PowerPmacCtrl(this);
             scanner = new Scanner(this);
+            // Laser On 상태는 초기화된 Card 에서만 읽으므로 (Energy 측정, EDC, AC 는 가공 전에 Laser 를 켠다) 시작 시 초기화한다
+            try
+            {
+                scanner.Initialize();
+            }
+            catch (Exception ex)
+            {
+                EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace);
+            }
             visionControl = new VisionControl(this);
             piLaser = new PiLaser(this);
             attenuator = new Attenuator(this);

@@ -1,7 +1,8 @@
 // Stand-in devices for VALRAFEN: the laser power/energy meter on COM3, written from src/VALRAFEN/Module/PowerMeter.cs.
 // A request is "$<command>\r", the answer "*<value>\r\n": MM the measurement mode, MM<n> sets it (2 power,
 // 3 energy), EF 1 when a new energy reading is there, SE the last reading (J). In energy mode the head gets a
-// pulse every 0.1 s. Control: "powermeter energy <J>" sets the energy of the pulses.
+// pulse every 0.1 s. Control: "powermeter energy <J>" sets the energy of the laser's pulses. With the attenuator
+// set (Program.cs), a pulse passes its half-wave plate and polarizer first: the head gets energy × sin²(2 × angle).
 using System;
 using System.Globalization;
 
@@ -21,6 +22,9 @@ namespace VALRAFEN.StandIns
         }
 
         public override string Name => "powermeter";
+
+        /// <summary> The attenuator the beam passes before the head; null: the whole pulse reaches it </summary>
+        public AttenuatorStandIn Attenuator { get; set; }
 
         public override void Command(string[] words)
         {
@@ -51,7 +55,8 @@ namespace VALRAFEN.StandIns
             else if (command == "SE")
             {
                 _lastReading = DateTime.Now;
-                value = _energy.ToString("E6", CultureInfo.InvariantCulture);
+                double transmission = Attenuator == null ? 1 : Math.Pow(Math.Sin(2 * Attenuator.Angle * Math.PI / 180), 2);
+                value = (_energy * transmission).ToString("E6", CultureInfo.InvariantCulture);
             }
             else
             {

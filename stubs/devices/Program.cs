@@ -38,6 +38,11 @@ namespace VALRAFEN.StandIns
             Start(() => new GR200StandIn(Path.Combine(dev, "COM7")));
             Start(() => new AttenuatorStandIn(Path.Combine(dev, "COM11")));
             Start(() => new RobotStandIn(Path.Combine(dev, "COM5")));
+            // the power meter measures the beam after the attenuator
+            foreach (PowerMeterStandIn powerMeter in standIns.OfType<PowerMeterStandIn>())
+            {
+                powerMeter.Attenuator = standIns.OfType<AttenuatorStandIn>().FirstOrDefault();
+            }
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
             string line;

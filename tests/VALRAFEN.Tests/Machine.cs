@@ -36,7 +36,7 @@ namespace VALRAFEN.Tests
             Serial("COM7", p => new GR200StandIn(p));
             Serial("COM8", p => new FFUStandIn(p));
             Serial("COM10", p => new ChillerStandIn(p));
-            Serial("COM11", p => new AttenuatorStandIn(p));
+            PowerMeter.Attenuator = Serial("COM11", p => new AttenuatorStandIn(p));
             Serial("COM12", p => new PiLaserStandIn(p));
             Crevis = new CrevisStandIn();
             _parts.Add(Crevis);

@@ -1031,7 +1031,7 @@ namespace VALRAFEN
 
                 case PmcSteps.WaferDetectionReady:
                     _equipment.visionControl.SendWaferDetectionReady();
-                    PmcStep = PmcSteps.WaferDetection;
+                    PmcStep = PmcSteps.WaferDetectionReadyCheck;
                     break;
 
                 case PmcSteps.WaferDetectionReadyCheck:
@@ -1597,6 +1597,7 @@ namespace VALRAFEN
                     {
                         EquipmentLogManager.Instance.WriteProcessLog("Recipe (" + _currentRecipe.Name + ") Process complete !!");
                         _processTimer.Stop();
+                        _waferProcessCountAfterMeasurement++;
                         Info.WaferInfo.WaferInfo tmpWaferInfo = _equipment.chamber.WaferInfo.Clone();
                         tmpWaferInfo.IsProcessComplete = true;
                         _equipment.waferInfoManager.SetWaferInfo(Info.WaferInfo.WaferInfoManager.WaferNumbers.Chamber, tmpWaferInfo);
