@@ -4,6 +4,7 @@
 // A failed command answers "ERR <n>" (3 vacuum: no wafer on the chuck, 4 no wafer, 1 pins up under vacuum);
 // an unknown command gets "ERR 999" alone. STATUS sensor tokens read 0 when active.
 // Control: "prealigner wafer 1 <dx> <dy>" puts a wafer with that centre offset (mm) on it, "prealigner wafer 0" takes it off.
+// The robot stand-in puts and takes its wafer through Wafer (a wafer it puts lies centred).
 using System.Globalization;
 using System.Threading;
 
@@ -33,14 +34,25 @@ namespace VALRAFEN.StandIns
 
         public override string Name => "prealigner";
 
+        /// <summary> A wafer on the chuck, centred. </summary>
+        public bool Wafer
+        {
+            get { return _wafer; }
+            set
+            {
+                _wafer = value;
+                _waferX = _waferY = 0;
+                _vacuum &= value;
+            }
+        }
+
         public override void Command(string[] words)
         {
             if (words[0] == "wafer")
             {
-                _wafer = words[1] == "1";
-                _waferX = _wafer ? double.Parse(words[2], CultureInfo.InvariantCulture) : 0;
-                _waferY = _wafer ? double.Parse(words[3], CultureInfo.InvariantCulture) : 0;
-                _vacuum &= _wafer;
+                Wafer = words[1] == "1";
+                _waferX = Wafer ? double.Parse(words[2], CultureInfo.InvariantCulture) : 0;
+                _waferY = Wafer ? double.Parse(words[3], CultureInfo.InvariantCulture) : 0;
             }
         }
 

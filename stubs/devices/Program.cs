@@ -40,6 +40,11 @@ namespace VALRAFEN.StandIns
             Start(() => new RobotStandIn(Path.Combine(dev, "COM5")));
 
             Console.WriteLine("stand-ins: " + string.Join(", ", standIns.Select(s => s.Name)));
+            // the robot's aligner station is the pre-aligner's chuck
+            foreach (RobotStandIn robot in standIns.OfType<RobotStandIn>())
+            {
+                robot.PreAligner = standIns.OfType<PreAlignerStandIn>().FirstOrDefault();
+            }
             string line;
             while ((line = Console.In.ReadLine()) != null)
             {

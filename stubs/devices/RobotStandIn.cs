@@ -3,8 +3,8 @@
 // 2 port 2, 3 aligner, 4 aligner with flip, 5 chamber; slot n: 1-25 at a port, 1 elsewhere), "MAP p", "STATUS".
 // A motion is acknowledged with the request itself (or refused with "ERR n", n from RobotAlarm) and ends after a
 // short time with "END" ("MAP p" and 25 digits 0/1 for a mapping) or "ERR n". It keeps the 2x25 FOUP slots, the
-// hand, the aligner and the chamber and moves the wafer on a get or put. Control line: "robot foup <1|2> <slots>",
-// slots e.g. "1-25", "1,3,5-7" or "none".
+// hand and the chamber and moves the wafer on a get or put; the aligner's wafer is the pre-aligner stand-in's.
+// Control line: "robot foup <1|2> <slots>", slots e.g. "1-25", "1,3,5-7" or "none".
 using System;
 using System.Linq;
 using System.Threading;
@@ -22,7 +22,8 @@ namespace VALRAFEN.StandIns
 
         public bool Hand { get; private set; }
 
-        public bool Aligner { get; private set; }
+        /// <summary> The pre-aligner stand-in whose chuck is the aligner station (stations 3 and 4). </summary>
+        public PreAlignerStandIn PreAligner { get; set; }
 
         public bool Chamber { get; private set; }
 
@@ -141,14 +142,14 @@ namespace VALRAFEN.StandIns
 
         private bool Place(int station, int slot)
         {
-            return station <= 2 ? Slots[station - 1, slot - 1] : station == 5 ? Chamber : Aligner;
+            return station <= 2 ? Slots[station - 1, slot - 1] : station == 5 ? Chamber : PreAligner != null && PreAligner.Wafer;
         }
 
         private void SetPlace(int station, int slot, bool wafer)
         {
             if (station <= 2) Slots[station - 1, slot - 1] = wafer;
             else if (station == 5) Chamber = wafer;
-            else Aligner = wafer;
+            else if (PreAligner != null) PreAligner.Wafer = wafer;
         }
     }
 }

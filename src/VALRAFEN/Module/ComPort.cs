@@ -136,6 +136,7 @@ namespace VALRAFEN.Module
                     {
                         if ((DateTime.Now - start).TotalSeconds > ReceiveWaitSeconds)
                         { start = DateTime.Now; break; }
+                        Thread.Sleep(1);
                     }
 
                     while (true)
@@ -222,6 +223,7 @@ namespace VALRAFEN.Module
                     {
                         if ((DateTime.Now - start).TotalSeconds > ReceiveWaitSeconds)
                         { start = DateTime.Now; break; }
+                        Thread.Sleep(1);
                     }
                     while (true)
                     {

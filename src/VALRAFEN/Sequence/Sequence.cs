@@ -398,7 +398,7 @@ namespace VALRAFEN
                     if (_equipment.IsRunStop)
                     {
                         currentFoup.status = Info.FoupInfo.FoupStatus.Complete;
-                        TmcStep = TmcSteps.End;
+                        TmcStep = TmcSteps.Wait;
                     }
                     else
                     {
@@ -2243,7 +2243,7 @@ namespace VALRAFEN
         {
             if(PmcStep == PmcSteps.Wait)
             {
-                PmcStep = PmcSteps.MoveCenterPosition;
+                PmcStep = PmcSteps.Melting;
                 return true;
             }
             return false;
@@ -2251,7 +2251,7 @@ namespace VALRAFEN
 
         public bool ProcessStop()
         {
-            TmcStep = TmcSteps.End;
+            TmcStep = TmcSteps.Wait;
             PmcStep = PmcSteps.End;
             return true;
         }
