@@ -7,13 +7,11 @@
 // Control words: "input CST_DETECTOR_1 on" (an input by name or index, on|off).
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 
 namespace VALRAFEN.StandIns
 {
-    public class CrevisStandIn : StandIn
+    public class CrevisStandIn : TcpDevice
     {
         private const int InputStart = 0x40, InputCount = 56, OutputStart = 0x1040, OutputCount = 40;
         private const int AnalogInputStart = 0, AnalogOutputStart = 0x800, AnalogCount = 4;
@@ -27,8 +25,6 @@ namespace VALRAFEN.StandIns
             { "CST_DETECTOR_1", 16 }, { "CST_DETECTOR_2", 17 },
         };
 
-        private readonly TcpListener _listener;
-        private readonly List<TcpClient> _clients = new List<TcpClient>();
         private readonly bool[] _inputs = new bool[InputCount];
         private readonly bool[] _outputs = new bool[OutputCount];
         private readonly int[] _holding = new int[AnalogCount];
@@ -38,16 +34,11 @@ namespace VALRAFEN.StandIns
             new Actuator(21, 22, 26, 27), // WAFER_UP/DOWN_SOL -> WAFER_UP/DOWN_CYLINDER
             new Actuator(27, -1, 36, -1), // VAC_CHUCK_ON -> CMB_VACUUM_PRESSURE
         };
-        private volatile bool _disposed;
 
         public override string Name => "crevis";
 
-        public CrevisStandIn(int port = 502)
+        public CrevisStandIn(int port = 502) : base(port)
         {
-            _listener = new TcpListener(IPAddress.Loopback, port);
-            _listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            _listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true, Name = Name }.Start();
         }
 
         public override void Command(string[] words)
@@ -63,49 +54,20 @@ namespace VALRAFEN.StandIns
             }
         }
 
-        private void AcceptLoop()
+        protected override void Serve(NetworkStream stream)
         {
-            while (!_disposed)
+            while (!Disposed)
             {
-                try
-                {
-                    TcpClient client = _listener.AcceptTcpClient();
-                    lock (_clients) _clients.Add(client);
-                    new Thread(() => Serve(client)) { IsBackground = true, Name = Name }.Start();
-                }
-                catch (Exception)
-                {
-                    if (!_disposed) Thread.Sleep(50);
-                }
-            }
-        }
-
-        private void Serve(TcpClient client)
-        {
-            try
-            {
-                NetworkStream stream = client.GetStream();
-                while (!_disposed)
-                {
-                    byte[] header = ReadExactly(stream, 7);
-                    byte[] pdu = ReadExactly(stream, ((header[4] << 8) | header[5]) - 1);
-                    byte[] reply = Reply(pdu);
-                    byte[] frame = new byte[7 + reply.Length];
-                    Array.Copy(header, frame, 4);
-                    frame[4] = (byte)((reply.Length + 1) >> 8);
-                    frame[5] = (byte)(reply.Length + 1);
-                    frame[6] = header[6];
-                    Array.Copy(reply, 0, frame, 7, reply.Length);
-                    stream.Write(frame, 0, frame.Length);
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                client.Dispose();
-                lock (_clients) _clients.Remove(client);
+                byte[] header = ReadExactly(stream, 7);
+                byte[] pdu = ReadExactly(stream, ((header[4] << 8) | header[5]) - 1);
+                byte[] reply = Reply(pdu);
+                byte[] frame = new byte[7 + reply.Length];
+                Array.Copy(header, frame, 4);
+                frame[4] = (byte)((reply.Length + 1) >> 8);
+                frame[5] = (byte)(reply.Length + 1);
+                frame[6] = header[6];
+                Array.Copy(reply, 0, frame, 7, reply.Length);
+                stream.Write(frame, 0, frame.Length);
             }
         }
 
@@ -223,19 +185,6 @@ namespace VALRAFEN.StandIns
                 bool arrived = DateTime.Now >= _arrival;
                 inputs[_sensorA] = arrived && _towardA;
                 if (_sensorB >= 0) inputs[_sensorB] = arrived && !_towardA;
-            }
-        }
-
-        public override void Dispose()
-        {
-            _disposed = true;
-            _listener.Stop();
-            lock (_clients)
-            {
-                foreach (TcpClient client in _clients)
-                {
-                    client.Dispose();
-                }
             }
         }
     }

@@ -10,25 +10,21 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
 namespace VALRAFEN.StandIns
 {
-    public class VisionStandIn : StandIn
+    public class VisionStandIn : TcpDevice
     {
         /// <summary> Largest offset (mm, deg) the detection calls aligned </summary>
         public const double Tolerance = 0.005;
 
-        private readonly TcpListener _listener;
-        private readonly List<NetworkStream> _streams = new List<NetworkStream>();
         private readonly List<short> _received = new List<short>();
         private readonly double[] _offset = new double[3];
         private readonly double[] _corrected = new double[3];
         private string _recipe = string.Empty;
-        private volatile bool _disposed;
 
         public override string Name => "vision";
 
@@ -38,12 +34,8 @@ namespace VALRAFEN.StandIns
             get { lock (_received) return _received.ToArray(); }
         }
 
-        public VisionStandIn(int port = 9119)
+        public VisionStandIn(int port = 9119) : base(port)
         {
-            _listener = new TcpListener(IPAddress.Loopback, port);
-            _listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            _listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true, Name = Name }.Start();
         }
 
         public override void Command(string[] words)
@@ -62,12 +54,9 @@ namespace VALRAFEN.StandIns
             else if (words.Length == 2 && words[0] == "alarm")
             {
                 byte[] code = BitConverter.GetBytes(int.Parse(words[1]));
-                lock (_streams)
+                foreach (NetworkStream stream in Streams)
                 {
-                    foreach (NetworkStream stream in _streams)
-                    {
-                        Send(stream, 950, code);
-                    }
+                    Send(stream, 950, code);
                 }
             }
             else
@@ -76,46 +65,17 @@ namespace VALRAFEN.StandIns
             }
         }
 
-        private void AcceptLoop()
+        protected override void Serve(NetworkStream stream)
         {
-            while (!_disposed)
+            byte[] header = new byte[6];
+            while (!Disposed)
             {
-                try
-                {
-                    TcpClient client = _listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true, Name = Name }.Start();
-                }
-                catch (Exception)
-                {
-                    if (!_disposed) Thread.Sleep(50);
-                }
-            }
-        }
-
-        private void Serve(TcpClient client)
-        {
-            NetworkStream stream = client.GetStream();
-            lock (_streams) _streams.Add(stream);
-            try
-            {
-                byte[] header = new byte[6];
-                while (!_disposed)
-                {
-                    stream.ReadExactly(header, 0, header.Length);
-                    byte[] body = new byte[BitConverter.ToInt32(header, 0)];
-                    stream.ReadExactly(body, 0, body.Length);
-                    short command = BitConverter.ToInt16(header, 4);
-                    lock (_received) _received.Add(command);
-                    Request(stream, command, body);
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                lock (_streams) _streams.Remove(stream);
-                client.Dispose();
+                stream.ReadExactly(header, 0, header.Length);
+                byte[] body = new byte[BitConverter.ToInt32(header, 0)];
+                stream.ReadExactly(body, 0, body.Length);
+                short command = BitConverter.ToInt16(header, 4);
+                lock (_received) _received.Add(command);
+                Request(stream, command, body);
             }
         }
 
@@ -182,19 +142,6 @@ namespace VALRAFEN.StandIns
             {
                 stream.Write(frame, 0, frame.Length);
                 Thread.Sleep(20);
-            }
-        }
-
-        public override void Dispose()
-        {
-            _disposed = true;
-            _listener.Stop();
-            lock (_streams)
-            {
-                foreach (NetworkStream stream in _streams)
-                {
-                    stream.Socket.Dispose();
-                }
             }
         }
     }

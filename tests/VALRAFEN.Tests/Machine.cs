@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
+using VALRAFEN.Alarm;
 using VALRAFEN.Info.FoupInfo;
 using VALRAFEN.Info.RecipeInfo;
 using VALRAFEN.StandIns;
@@ -83,9 +85,14 @@ namespace VALRAFEN.Tests
             while (!condition())
             {
                 if (watch.Elapsed.TotalSeconds > seconds) return false;
-                Thread.Sleep(50);
+                Thread.Sleep(10);
             }
             return true;
+        }
+
+        public static bool Occurred(Equipment equipment, AlarmCode code)
+        {
+            return equipment.alarmManager.OccurredAlarms.ToArray().Any(x => x.Code == code);
         }
 
         public void Dispose()

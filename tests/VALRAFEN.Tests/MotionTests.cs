@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.Loader;
@@ -8,6 +7,8 @@ using System.Threading;
 using VALRAFEN.Alarm;
 using VALRAFEN.Module;
 using Xunit;
+
+using static VALRAFEN.Tests.Machine;
 
 namespace VALRAFEN.Tests
 {
@@ -17,18 +18,7 @@ namespace VALRAFEN.Tests
         [DllImport("RTC5DLLx64.dll")]
         private static extern void standin_set_error(uint code);
 
-        private static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (watch.ElapsedMilliseconds > milliseconds) return false;
-                Thread.Sleep(10);
-            }
-            return true;
-        }
-
-        private static bool Occurred(Equipment equipment, AlarmCode code) => equipment.alarmManager.OccurredAlarms.Exists(x => x.Code == code);
+        private static bool WaitFor(Func<bool> condition, int milliseconds = 5000) => Machine.WaitFor(condition, milliseconds / 1000.0);
 
         /// <summary> Runs a job on a new Equipment in a run folder, once its PMAC is connected and has been polled. </summary>
         private static void WithEquipment(Action<Equipment> job)

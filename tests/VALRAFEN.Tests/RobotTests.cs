@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Threading;
 using VALRAFEN.Alarm;
 using VALRAFEN.Info.WaferInfo;
@@ -8,20 +7,13 @@ using VALRAFEN.StandIns;
 using Xunit;
 using Numbers = VALRAFEN.Info.WaferInfo.WaferInfoManager.WaferNumbers;
 
+using static VALRAFEN.Tests.Machine;
+
 namespace VALRAFEN.Tests
 {
     public class RobotTests
     {
-        private static bool WaitFor(Func<bool> condition, double seconds = 5)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (watch.Elapsed.TotalSeconds > seconds) return false;
-                Thread.Sleep(20);
-            }
-            return true;
-        }
+        private static bool WaitFor(Func<bool> condition, double seconds = 5) => Machine.WaitFor(condition, seconds);
 
         /// <summary> Equipment with the robot stand-in on COM5; port 1 holds wafers in slots 1-3, slot 1 with recipe R1. </summary>
         private static void WithRobot(Action<Equipment, RobotStandIn> test)
@@ -58,10 +50,6 @@ namespace VALRAFEN.Tests
             return equipment.waferInfoManager.GetWaferInfo(number);
         }
 
-        private static bool Alarm(Equipment equipment, AlarmCode code)
-        {
-            return equipment.alarmManager.OccurredAlarms.Exists(a => a.Code == code);
-        }
 
         [Fact]
         public void MappingSetsSlotsAndRecipes()
@@ -134,7 +122,7 @@ namespace VALRAFEN.Tests
 
                 Assert.Equal(3, standIn.ArmStation);
                 Assert.False(equipment.robot.IsWaferExist);
-                Assert.False(Alarm(equipment, AlarmCode.AL_0074_ROBOT_HAS_NOT_WAFER) || Alarm(equipment, AlarmCode.AL_0077_ROBOT_HAS_WAFER));
+                Assert.False(Occurred(equipment, AlarmCode.AL_0074_ROBOT_HAS_NOT_WAFER) || Occurred(equipment, AlarmCode.AL_0077_ROBOT_HAS_WAFER));
             });
         }
 
@@ -145,12 +133,12 @@ namespace VALRAFEN.Tests
             {
                 Run(equipment, r => r.MappingSeq(1));
                 Run(equipment, r => r.Get(Robot.StageList.Port1, 4));    // empty slot: ERR 206
-                Assert.True(Alarm(equipment, AlarmCode.AL_0074_ROBOT_HAS_NOT_WAFER));
+                Assert.True(Occurred(equipment, AlarmCode.AL_0074_ROBOT_HAS_NOT_WAFER));
                 Assert.False(equipment.robot.IsWaferExist);
 
                 Run(equipment, r => r.Get(Robot.StageList.Port1, 1));
                 Run(equipment, r => r.Put(Robot.StageList.Port1, 2));    // full slot: ERR 207
-                Assert.True(Alarm(equipment, AlarmCode.AL_0077_ROBOT_HAS_WAFER));
+                Assert.True(Occurred(equipment, AlarmCode.AL_0077_ROBOT_HAS_WAFER));
                 Assert.True(equipment.robot.IsWaferExist);
                 Assert.Equal("R1", Info(equipment, Numbers.RobotHand).RecipeName);
             });
@@ -164,7 +152,7 @@ namespace VALRAFEN.Tests
                 Equipment equipment = new Equipment();
                 try
                 {
-                    Assert.True(WaitFor(() => Alarm(equipment, AlarmCode.AL_0052_ROBOT_DISCONNECTED)), "no disconnect alarm");
+                    Assert.True(WaitFor(() => Occurred(equipment, AlarmCode.AL_0052_ROBOT_DISCONNECTED)), "no disconnect alarm");
                     Assert.False(equipment.robot.MappingSeq(1));
 
                     using (Pty pty = new Pty("COM5"))

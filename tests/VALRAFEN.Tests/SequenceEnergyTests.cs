@@ -73,10 +73,6 @@ namespace VALRAFEN.Tests
             Assert.False(equipment.scanner.IsLaserOn);
         }
 
-        private static bool Occurred(Equipment equipment, AlarmCode code)
-        {
-            return equipment.alarmManager.OccurredAlarms.Exists(alarm => alarm.Code == code);
-        }
 
         /// <summary> The process log's lines while it lives (the log files stay in the first run folder of the test process) </summary>
         private sealed class ProcessLog : IDisposable

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -8,26 +7,15 @@ using VALRAFEN.Module;
 using VALRAFEN.StandIns;
 using Xunit;
 
+using static VALRAFEN.Tests.Machine;
+
 namespace VALRAFEN.Tests
 {
     /// <summary> PiLaser, Chiller, E5CC and FFU as Equipment creates them, against their stand-ins. </summary>
     public class SerialDevice1Tests
     {
-        private static bool WaitFor(Func<bool> condition, double seconds = 20)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (watch.Elapsed.TotalSeconds > seconds) return false;
-                Thread.Sleep(20);
-            }
-            return true;
-        }
+        private static bool WaitFor(Func<bool> condition, double seconds = 20) => Machine.WaitFor(condition, seconds);
 
-        private static bool Occurred(Equipment equipment, AlarmCode code)
-        {
-            return equipment.alarmManager.OccurredAlarms.ToArray().Any(x => x.Code == code);
-        }
 
         /// <summary>
         /// Starts Equipment while the port is missing (waits for the driver's disconnect alarm, if it has one), then

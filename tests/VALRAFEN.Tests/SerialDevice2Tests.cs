@@ -5,25 +5,15 @@ using VALRAFEN.Module;
 using VALRAFEN.StandIns;
 using Xunit;
 
+using static VALRAFEN.Tests.Machine;
+
 namespace VALRAFEN.Tests
 {
     /// <summary> Attenuator, GR200, PreAligner and PowerMeter as Equipment creates them, against their stand-ins. </summary>
     public class SerialDevice2Tests
     {
-        private static void WaitFor(Func<bool> condition, double seconds = 10)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Thread.Sleep(20);
-            }
-        }
+        private static void WaitFor(Func<bool> condition, double seconds = 10) => Assert.True(Machine.WaitFor(condition, seconds), "timed out");
 
-        private static bool Occurred(Equipment equipment, AlarmCode code)
-        {
-            return equipment.alarmManager.OccurredAlarms.Exists(x => x.Code == code);
-        }
 
         private static void WithEquipment(Action<Equipment> job)
         {

@@ -85,7 +85,7 @@ namespace VALRAFEN.Module
                     }
                     else
                     {
-                        // Robot 전용 Disconnect Alarm 이 없으므로 Robot Alarm (Wafer 감지 불가) 으로 알린다
+                        // 연결이 끊어졌으면 Alarm 이 Clear 될 때 까지 다시 연결하지 않는다
                         if (_equipment.alarmManager.OccurredAlarms.Exists(x => x.Code == AlarmCode.AL_0052_ROBOT_DISCONNECTED))
                         {
                             continue;
