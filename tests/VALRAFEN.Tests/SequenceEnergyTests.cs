@@ -146,10 +146,7 @@ namespace VALRAFEN.Tests
             {
                 Equipment equipment = Prepare(machine, true, false, LaserEnergy);
                 machine.Vision.Command(new[] { "offset", "0.3", "-0.2", "0.1" });
-                machine.Robot.Command(new[] { "foup", "1", "1" });
-                machine.Crevis.Command(new[] { "input", "CST_DETECTOR_1", "on" });
-                equipment.port1Foup.foupRecipe.RecipeNames[0] = "E";
-                equipment.port1Foup.status = FoupStatus.Ready;
+                machine.LoadFoup(1, "1", "E");
                 Assert.True(equipment.sequence.ProcessStart());
 
                 Assert.True(WaitFor(() => equipment.sequence.PmcStep == Sequence.PmcSteps.ProcessRunning, 60), "PMC at " + equipment.sequence.PmcStep);
