@@ -17,6 +17,7 @@ namespace VALRAFEN.Tests
     public class SequenceRunTests
     {
         private const string RecipeName = "RUN";
+        private static Equipment _equipment;
 
         private static WaferInfo Info(Equipment equipment, Numbers number)
         {
@@ -31,7 +32,8 @@ namespace VALRAFEN.Tests
         /// <summary> Runs until the condition holds (at most the seconds given), calling watch on each look. </summary>
         private static void RunUntil(Func<bool> condition, double seconds, Action watch = null)
         {
-            Assert.True(Machine.WaitFor(() => { watch?.Invoke(); return condition(); }, seconds), "run did not end");
+            Assert.True(Machine.WaitFor(() => { watch?.Invoke(); return condition(); }, seconds), "run did not end: TMC " + _equipment.sequence.TmcStep +
+                ", PMC " + _equipment.sequence.PmcStep + ", alarms " + string.Join(",", _equipment.alarmManager.OccurredAlarms.ConvertAll(a => a.Code)));
         }
 
         /// <summary> The whole machine (Machine) with the recipe RUN saved. </summary>
@@ -40,6 +42,7 @@ namespace VALRAFEN.Tests
             using (Machine machine = new Machine())
             {
                 machine.SaveRecipe(RecipeName);
+                _equipment = machine.Equipment;
                 test(machine, machine.Equipment);
             }
         }
