@@ -17,7 +17,6 @@ namespace VALRAFEN.Tests
     public class SequenceRunTests
     {
         private const string RecipeName = "RUN";
-        private static Equipment _equipment;
 
         private static WaferInfo Info(Equipment equipment, Numbers number)
         {
@@ -30,10 +29,10 @@ namespace VALRAFEN.Tests
         }
 
         /// <summary> Runs until the condition holds (at most the seconds given), calling watch on each look. </summary>
-        private static void RunUntil(Func<bool> condition, double seconds, Action watch = null)
+        private static void RunUntil(Equipment equipment, Func<bool> condition, double seconds, Action watch = null)
         {
-            Assert.True(Machine.WaitFor(() => { watch?.Invoke(); return condition(); }, seconds), "run did not end: TMC " + _equipment.sequence.TmcStep +
-                ", PMC " + _equipment.sequence.PmcStep + ", alarms " + string.Join(",", _equipment.alarmManager.OccurredAlarms.ConvertAll(a => a.Code)));
+            Assert.True(Machine.WaitFor(() => { watch?.Invoke(); return condition(); }, seconds), "run did not end: TMC " + equipment.sequence.TmcStep +
+                ", PMC " + equipment.sequence.PmcStep + ", alarms " + string.Join(",", equipment.alarmManager.OccurredAlarms.ConvertAll(a => a.Code)));
         }
 
         /// <summary> The whole machine (Machine) with the recipe RUN saved. </summary>
@@ -42,7 +41,6 @@ namespace VALRAFEN.Tests
             using (Machine machine = new Machine())
             {
                 machine.SaveRecipe(RecipeName);
-                _equipment = machine.Equipment;
                 test(machine, machine.Equipment);
             }
         }
@@ -64,7 +62,7 @@ namespace VALRAFEN.Tests
                 bool aligned180 = false, markedOnTheFly = false;
 
                 Assert.True(equipment.sequence.ProcessStart());
-                RunUntil(() => foup.status == FoupStatus.Complete && Idle(equipment), 90, () =>
+                RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 90, () =>
                 {
                     aligned180 |= equipment.preAligner.PositionT == 180;
                     markedOnTheFly |= equipment.sequence.PmcStep == PmcSteps.ProcessRunning && equipment.scanner.IsBusy;
@@ -100,7 +98,7 @@ namespace VALRAFEN.Tests
                 try
                 {
                     Assert.True(equipment.sequence.ManualProcessStart());
-                    RunUntil(() => Idle(equipment), 60);
+                    RunUntil(equipment, () => Idle(equipment), 60);
                 }
                 finally
                 {
@@ -124,7 +122,7 @@ namespace VALRAFEN.Tests
                 equipment.sequence.ProcessInfoExcuted += (info, index) => Interlocked.Increment(ref processes);
 
                 Assert.True(equipment.sequence.ProcessStart());
-                RunUntil(() => foup.status == FoupStatus.Complete && Idle(equipment), 90);
+                RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 90);
 
                 Assert.True(Machine.WaitFor(() => processes == 1, 5));
                 Assert.Equal(WaferInfo.WaferStatus.Exist, Info(equipment, (Numbers)25).IsStatus);
@@ -147,9 +145,9 @@ namespace VALRAFEN.Tests
                 equipment.IsAutoRun = true;
 
                 Assert.True(equipment.sequence.ProcessStart());
-                RunUntil(() => runs == 2, 60);
+                RunUntil(equipment, () => runs == 2, 60);
                 equipment.IsAutoRun = false;
-                RunUntil(() => foup.status == FoupStatus.Complete && Idle(equipment), 60);
+                RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 60);
 
                 Assert.Equal(2, runs);
                 Assert.True(Info(equipment, (Numbers)0).IsProcessComplete);
@@ -166,9 +164,9 @@ namespace VALRAFEN.Tests
                 equipment.IsAutoRun = true;
 
                 Assert.True(equipment.sequence.ProcessStart());
-                RunUntil(() => equipment.sequence.TmcStep == TmcSteps.MeltingWait, 30);
+                RunUntil(equipment, () => equipment.sequence.TmcStep == TmcSteps.MeltingWait, 30);
                 equipment.IsRunStop = true;
-                RunUntil(() => foup.status == FoupStatus.Complete && Idle(equipment), 60);
+                RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 60);
 
                 Assert.True(Info(equipment, (Numbers)0).IsProcessComplete);
                 Assert.False(Info(equipment, (Numbers)1).IsProcessComplete);
@@ -193,7 +191,7 @@ namespace VALRAFEN.Tests
                     Thread.Sleep(2);
                 }
                 Assert.True(equipment.sequence.ProcessStop());
-                RunUntil(() => Idle(equipment), 10);
+                RunUntil(equipment, () => Idle(equipment), 10);
 
                 Thread.Sleep(1000);
                 double x = equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis);
@@ -220,7 +218,7 @@ namespace VALRAFEN.Tests
                 TmcSteps last = TmcSteps.Wait;
 
                 Assert.True(equipment.sequence.ProcessStart());
-                RunUntil(() => foup.status == FoupStatus.Complete && Idle(equipment), 90, () =>
+                RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 90, () =>
                 {
                     TmcSteps step = equipment.sequence.TmcStep;
                     if (step == TmcSteps.CheckPutChamber && last != step && ++puts == 2)
