@@ -418,7 +418,7 @@ namespace VALRAFEN.Module
 
         bool LoadCorrectionFiles(string filePath)
         {
-            uint ret = RTC5Wrap.load_correction_file(CorrectionFilePath, 1, 2);
+            uint ret = RTC5Wrap.load_correction_file(filePath ?? CorrectionFilePath, 1, 2);
             if (LoadCorrectionFileErrorExist(ret))
             {
                 return false;
@@ -466,7 +466,7 @@ namespace VALRAFEN.Module
 
             RTC5Wrap.set_laser_control(1);
 
-            return true;
+            return _isInitialized;
         }
 
 

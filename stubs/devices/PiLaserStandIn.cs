@@ -2,7 +2,8 @@
 // (src/Data/VALRAFEN/VALRAFEN/Module/PiLaser.cs). Frames are hex text ending in "\r", closed by a 16-bit byte sum:
 // read "01 00 AA CC sum" is answered "01 NN AA CC data sum"; write "00 NN AA CC data sum" gets no answer.
 // It keeps every written value and reads it back; the shutter and LDD enables show in the status bits, the set
-// current in the actual current while the LDD is on, a set point in the actual temperature. The faults it reports
+// current in the actual current while the LDD is on, a set point in the actual temperature; its network address
+// (IP, subnet mask, gateway) is NetworkAddress. The faults it reports
 // are set with "pilaser fault <soft|board|system|general|temperature> <bits>"; a system reset clears them.
 using System;
 using System.Collections.Generic;
@@ -42,6 +43,9 @@ namespace VALRAFEN.StandIns
         public byte SystemFaults { get; set; }
         public byte GeneralAlarms { get; set; }
         public byte TemperatureFaults { get; set; }
+
+        /// <summary> The laser's own network settings, read with 0x98: IP, subnet mask, gateway. </summary>
+        public byte[] NetworkAddress { get; set; } = { 192, 168, 1, 20, 255, 255, 255, 0, 192, 168, 1, 1 };
 
         public override string Name => "pilaser";
 
@@ -104,6 +108,8 @@ namespace VALRAFEN.StandIns
                     byte status = (byte)(0x05 | (ShutterEnabled ? 0x02 : 0) | (LddOn ? 0x08 : 0));
                     byte state = (byte)(BoardFaults != 0 || SystemFaults != 0 ? 0x20 : SoftFaults != 0 ? 0x10 : LddOn ? 0x04 : 0x08);
                     return new byte[] { status, SystemFaults, GeneralAlarms, TemperatureFaults, state };
+                case 0x98:
+                    return NetworkAddress;
             }
             long value = command == 0x12 ? (LddOn ? Value(0, 0x11) : 0)
                 : command == 0x32 ? Value(address, 0x31)

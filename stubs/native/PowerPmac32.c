@@ -5,7 +5,8 @@
  * (#nJ=, #nJ+, #nJ-, Motor[n].JogSpeed=, Motor[n].JogTa=, Mtr_Cmd(n)=Mtr_0x0_Exe...) and answers the status
  * query (Motor[n].ActPos Motor[n].HomePos Motor[n].ActVel Motor[n].Status[0] Mtr_StCompHome(n) Mtr_StIngHome(n))
  * with one name=value line each. A move runs at the jog speed plus the acceleration time and is computed
- * from the clock when queried. Hardware limit switches sit at +-LIMIT counts; a move stops there.
+ * from the clock when queried; the encoder reads whole counts (ActPos, and HomePos taken from it), so a target
+ * between two counts is read as the nearer one. Hardware limit switches sit at +-LIMIT counts; a move stops there.
  * Status[0] bits are those PowerPmacCtrl.ParsingAxisData decodes (AxisStatus j <-> bit 31-j). */
 #define _GNU_SOURCE
 #include <locale.h>
@@ -87,7 +88,7 @@ static void update(Motor *m, double t)
     if (m->homing)
     {
         m->homing = 0;
-        m->home_pos = m->pos;
+        m->home_pos = round(m->pos);
         m->homed = 1;
     }
 }
@@ -183,7 +184,7 @@ static int execute(const char *word, double t, char *out, size_t size, size_t *u
         else if (strcmp(name, "IngHome") == 0) snprintf(reply, sizeof reply, "%s=%d\n", word, m->homing);
         else return 0;
     }
-    else if (strcmp(name, "ActPos") == 0) snprintf(reply, sizeof reply, "%s=%.17g\n", word, m->pos);
+    else if (strcmp(name, "ActPos") == 0) snprintf(reply, sizeof reply, "%s=%.17g\n", word, round(m->pos));
     else if (strcmp(name, "HomePos") == 0) snprintf(reply, sizeof reply, "%s=%.17g\n", word, m->home_pos);
     else if (strcmp(name, "ActVel") == 0)   /* counts per servo cycle (0.2 ms) */
         snprintf(reply, sizeof reply, "%s=%.17g\n", word, m->moving ? (m->target - m->start) / (m->t1 - m->t0) * 0.2 : 0.0);

@@ -63,7 +63,7 @@ namespace VALRAFEN.Tests
 
                 Alarm unused = alarms.GetAlarms()[AlarmCode.AL_0081_ENERGY_MEASUREMENT_FAIL];
                 unused.Use = false;
-                unused.Description = "Measurement failed";
+                unused.Description = "Measurement failed, check the meter";
                 alarms.Save(new List<Alarm> { unused });
                 alarms.Occur(AlarmCode.AL_0081_ENERGY_MEASUREMENT_FAIL);
                 Assert.DoesNotContain(alarms.OccurredAlarms, a => a.Code == AlarmCode.AL_0081_ENERGY_MEASUREMENT_FAIL);
@@ -73,7 +73,7 @@ namespace VALRAFEN.Tests
                 Assert.DoesNotContain(alarms.OccurredAlarms, a => a.Code == AlarmCode.AL_1100_ENERGY_DROP_CHECK_WRONG);
 
                 Alarm restarted = new AlarmManager().GetAlarms()[AlarmCode.AL_0081_ENERGY_MEASUREMENT_FAIL];
-                Assert.Equal("Measurement failed", restarted.Description);
+                Assert.Equal("Measurement failed, check the meter", restarted.Description);
                 Assert.False(restarted.Use);
             });
         }
@@ -147,6 +147,11 @@ namespace VALRAFEN.Tests
             ProcessInfo clone = process.Clone();
             Assert.True(ProcessInfo.IsEquals(process, clone));
             Assert.Equal((process.ProcessLength, process.AccTime), (clone.ProcessLength, clone.AccTime));
+            clone.BeamHeight = 0.5F;
+            Assert.False(ProcessInfo.IsEquals(process, clone));
+            clone = process.Clone();
+            clone.EdgeRound = 1;
+            Assert.False(ProcessInfo.IsEquals(process, clone));
 
             Recipe copy = recipe.Clone();
             Assert.True(Recipe.IsEquals(recipe, copy));
@@ -245,7 +250,7 @@ namespace VALRAFEN.Tests
         }
 
         [Fact]
-        public void AttenuatorAngleIsInterpolatedAndEnergyAboveTableThrows()
+        public void AttenuatorAngleIsInterpolatedAndClampedToTheTable()
         {
             AttenuatorCalInfo cal = new AttenuatorCalInfo();
             cal._attenuatorCalDatas.AddRange(new[] { Cal(10, 1), Cal(20, 2), Cal(40, 12) });
@@ -254,7 +259,8 @@ namespace VALRAFEN.Tests
             Assert.Equal(14f, cal.GetAttenuatorAngleForEnergy(1.35));  // rounded up to the next tenth of the segment
             Assert.Equal(26f, cal.GetAttenuatorAngleForEnergy(5));
             Assert.Equal(40f, cal.GetAttenuatorAngleForEnergy(12));
-            Assert.Throws<ArgumentOutOfRangeException>(() => cal.GetAttenuatorAngleForEnergy(12.5));
+            Assert.Equal(40f, cal.GetAttenuatorAngleForEnergy(12.5));  // above the table: last angle
+            Assert.Equal(0f, new AttenuatorCalInfo().GetAttenuatorAngleForEnergy(1));   // no table yet: default angle
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.Loader;
@@ -131,6 +132,27 @@ namespace VALRAFEN.Tests
             });
         }
 
+        [Fact]
+        public void PmacStaysDisconnectedWithoutMotorData()
+        {
+            using (new RunFolder())
+            {
+                string motorData = "C:/VALRAFEN/Config/MotorData/MotorData.xml";
+                File.Delete(motorData);
+                Equipment equipment = new Equipment();
+                try
+                {
+                    Assert.True(WaitFor(() => Occurred(equipment, AlarmCode.AL_0060_POWER_PMAC_DISCONNECTED)));
+                    Assert.False(equipment.powerPmac.IsOpen());
+
+                    File.Copy(Path.Combine(AppContext.BaseDirectory, motorData), motorData);
+                    equipment.powerPmac.LoadMotorData();
+                    Assert.True(WaitFor(() => equipment.powerPmac.IsOpen()));
+                }
+                finally { equipment.Dispose(); }
+            }
+        }
+
         /// <summary> Loads the program a second time with no native library to be found. </summary>
         private sealed class WithoutNativeLibraries : AssemblyLoadContext
         {
@@ -218,6 +240,10 @@ namespace VALRAFEN.Tests
                 scanner.CorrectionFilePath = null;
                 Assert.True(scanner.Initialize());
                 Assert.True(scanner.IsInitialized);
+
+                equipment.alarmManager.Clear();
+                Assert.False(scanner.Initialize("missing.ct5"));   // the file given, not the stored one
+                Assert.True(Occurred(equipment, AlarmCode.AL_0832_RTC5_FILE_OPEN_ERROR));
             });
         }
     }

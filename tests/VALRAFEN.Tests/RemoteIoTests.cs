@@ -1,8 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using VALRAFEN.Alarm;
+using VALRAFEN.Base;
 using VALRAFEN.Module;
 using VALRAFEN.StandIns;
 using Xunit;
@@ -188,6 +192,54 @@ namespace VALRAFEN.Tests
                     }
                 });
             }
+        }
+
+        [Fact]
+        public void VisionJoinsACommandSplitAcrossReads()
+        {
+            using (new RunFolder())
+            {
+                TcpListener server = new TcpListener(IPAddress.Loopback, 9119);
+                server.Start();
+                try
+                {
+                    WithEquipment(equipment =>
+                    {
+                        Task<TcpClient> accept = server.AcceptTcpClientAsync();
+                        Assert.True(accept.Wait(10000), "no connection");
+                        using (TcpClient link = accept.Result)
+                        {
+                            link.NoDelay = true;
+                            byte[] alarm = BitConverter.GetBytes(4).Concat(BitConverter.GetBytes((short)950)).Concat(BitConverter.GetBytes(7)).ToArray();
+                            foreach ((int start, int count) in new[] { (0, 3), (3, 4), (7, 3) })   // inside the length, inside the body, the rest
+                            {
+                                link.GetStream().Write(alarm, start, count);
+                                Thread.Sleep(100);
+                            }
+                            Until(() => equipment.visionControl.CommnadAcks[Ack.ALARM_OCCWRED], "alarm");
+                            Assert.Equal(7, equipment.visionControl.AlarmOccuredValue.AlarmCode);
+                        }
+                    });
+                }
+                finally
+                {
+                    server.Stop();
+                }
+            }
+        }
+
+        [Fact]
+        public void SocketConnectRefusedIsNotConnected()
+        {
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+
+            SocketClient client = new SocketClient();
+            client.ChangeAddress(IPAddress.Loopback, port);
+            Assert.False(client.Connect());
+            Assert.False(client.isConnected);
         }
     }
 }

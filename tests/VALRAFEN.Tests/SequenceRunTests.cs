@@ -56,19 +56,33 @@ namespace VALRAFEN.Tests
         {
             WithMachine((machine, equipment) =>
             {
+                // RUN: a 20 mm band across the wafer; its ends on the wafer's edge (x = ±74.3303) fall between the stage
+                // encoder's whole counts (1 um): the start and end positions are reached within the in-position range
+                Recipe band = new Recipe { Name = RecipeName, DistanceFromCenterToPrimaryFlat = 70, BeamWidth = 1, BeamHeight = 1 };
+                band.AddProcessInfo(new ProcessInfo { StartX = -80, StartY = 30, Width = 160, Height = 20, Energy = 5 });
+                equipment.recipeManager.SaveOrCreate(band);
                 Foup foup = machine.LoadFoup(1, "1-3", RecipeName, null, RecipeName);
-                int processes = 0;
+                int processes = 0, processErrors = 0;
                 equipment.sequence.ProcessInfoExcuted += (info, index) => Interlocked.Increment(ref processes);
                 bool aligned180 = false, markedOnTheFly = false;
-
-                Assert.True(equipment.sequence.ProcessStart());
-                RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 90, () =>
+                EquipmentLogManager.AddProcessLogEvent timedOut = line => { if (line.Contains("가공 Error")) Interlocked.Increment(ref processErrors); };
+                EquipmentLogManager.Instance.ProcessLogAdded += timedOut;
+                try
                 {
-                    aligned180 |= equipment.preAligner.PositionT == 180;
-                    markedOnTheFly |= equipment.sequence.PmcStep == PmcSteps.ProcessRunning && equipment.scanner.IsBusy;
-                });
+                    Assert.True(equipment.sequence.ProcessStart());
+                    RunUntil(equipment, () => foup.status == FoupStatus.Complete && Idle(equipment), 90, () =>
+                    {
+                        aligned180 |= equipment.preAligner.PositionT == 180;
+                        markedOnTheFly |= equipment.sequence.PmcStep == PmcSteps.ProcessRunning && equipment.scanner.IsBusy;
+                    });
+                }
+                finally
+                {
+                    EquipmentLogManager.Instance.ProcessLogAdded -= timedOut;
+                }
 
                 Assert.True(aligned180 && markedOnTheFly);
+                Assert.Equal(0, processErrors);
                 Assert.True(Machine.WaitFor(() => processes == 2 && equipment.preAligner.PositionT == 0, 5));
                 Assert.True(Info(equipment, (Numbers)0).IsProcessComplete);
                 Assert.False(Info(equipment, (Numbers)1).IsProcessComplete);

@@ -108,6 +108,8 @@ namespace VALRAFEN.Tests
                 Assert.True(WaitFor(() => piLaser.ReadGateSource() && status.GateSource == SourcesType.EXT));
                 Assert.True(piLaser.WriteSystemReset());
                 Assert.True(WaitFor(() => piLaser.ReadBoardFaults() && !status.CurrentBoardFaults.Main));
+                Assert.True(WaitFor(() => piLaser.ReadNetworkAddress()));
+                Assert.Equal(("192.168.001.020", "255.255.255.000", "192.168.001.001"), (status.IpAddress, status.SubnetMask, status.Gateway));
             });
         }
 
@@ -154,6 +156,15 @@ namespace VALRAFEN.Tests
                 Assert.True(WaitFor(() => equipment.ffu.IsOpen));
                 Assert.True(WaitFor(() => equipment.ffu.WritemmAqSV(5.0)));
                 Assert.Equal(5.0, standIn.SetValue, 3);
+
+                // status byte and pressure of a unit (FFUStatus)
+                FFUStatus unit = equipment.ffu.FFU_Status[1];
+                unit.ChangeStatus(0x80);
+                Assert.True(unit.Remote_Control_Mode && !unit.No_Connection_LCU);
+                unit.ChangeStatus(0x00);
+                Assert.True(unit.No_Connection_LCU && !unit.Remote_Control_Mode);
+                unit.SetmmAq(0x05, 0x01);
+                Assert.Equal(2.61, unit.mmAq, 3);   // 0x0105 / 100
             });
         }
     }

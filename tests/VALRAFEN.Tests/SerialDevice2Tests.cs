@@ -193,6 +193,45 @@ namespace VALRAFEN.Tests
             }
         }
 
+        /// <summary> A power meter that answers "*3" (energy mode), its end "\r\n" arriving in two reads. </summary>
+        private sealed class SplitReplyPowerMeter : SerialDevice
+        {
+            public SplitReplyPowerMeter(string path) : base(path)
+            {
+                Terminator = "\r";
+            }
+
+            public override string Name => "powermeter";
+
+            protected override void Request(string request)
+            {
+                Send("*3\r");
+                Thread.Sleep(50);
+                Send("\n");
+            }
+        }
+
+        [Fact]
+        public void PowerMeterWithoutReplyOrWithSplitReply()
+        {
+            using (new RunFolder())
+            using (Pty pty = new Pty("COM3"))
+            {
+                WithEquipment(equipment =>
+                {
+                    PowerMeter powerMeter = equipment.powerMeter;
+                    WaitFor(() => powerMeter.IsOpen);
+                    Assert.False(powerMeter.ResetEnergyMeter());   // nothing answers
+                    Assert.False(powerMeter.SetEnergyMode());
+
+                    using (new SplitReplyPowerMeter(pty.DevicePath))
+                    {
+                        WaitFor(() => powerMeter.Enable && powerMeter.CurrentMeasurementMode == PowerMeter.MeasurementMode.Energy);
+                    }
+                });
+            }
+        }
+
         [Fact]
         public void MissingPortsRaiseDisconnectAlarmsAndReconnectAfterClear()
         {

@@ -95,21 +95,22 @@ namespace VALRAFEN.Alarm
                     continue;
                 }
 
-                string description = columnDatas[1];
+                // Description 에 ',' 가 있을 수 있으므로 Level, Use, Time 은 뒤에서 읽는다
+                string description = string.Join(",", columnDatas, 1, columnDatas.Length - 4);
                 AlarmLevel level;
-                if (!Enum.TryParse(columnDatas[2], out level))
+                if (!Enum.TryParse(columnDatas[columnDatas.Length - 3], out level))
                 {
                     level = AlarmLevel.Heavy;
                 }
 
                 bool isUse;
-                if (!bool.TryParse(columnDatas[3], out isUse))
+                if (!bool.TryParse(columnDatas[columnDatas.Length - 2], out isUse))
                 {
                     isUse = true;
                 }
 
                 DateTime occuredTime;
-                if (!DateTime.TryParse(columnDatas[4], out occuredTime))
+                if (!DateTime.TryParse(columnDatas[columnDatas.Length - 1], out occuredTime))
                 {
                     occuredTime = DateTime.Now;
                 }

@@ -58,7 +58,7 @@ namespace VALRAFEN.Base
                 IPEndPoint ipep = new IPEndPoint(Ip, Port);
                 IAsyncResult ar = sock.BeginConnect(ipep, new AsyncCallback(ConnectedCallback), sock);
 
-                if (ar.AsyncWaitHandle.WaitOne(5000, false))
+                if (ar.AsyncWaitHandle.WaitOne(5000, false) && sock.Connected)
                 {
                     return true;
                 }

@@ -251,12 +251,16 @@ namespace VALRAFEN.Module
                 {
                     //에러 : POWER PMAC 에뮬레이터 설치되어 있지 않음
                 }
+                DTKPowerPmacClose(_deviceID);
                 return false;
             }
         }
 
         public bool Open()
         {
+            // MotorData 가 없으면 (Scale 0) 축을 움직이지 않도록 연결하지 않는다 (AL_0060), LoadMotorData 후 연결
+            if (m_AxisAllList.Count < (int)PmacAxis.MAX_AXIS) return false;
+
             return (Connect("192.168.0.200", DTK_MODE_TYPE.DM_GPASCII));
         }
 
@@ -789,13 +793,13 @@ namespace VALRAFEN.Module
 
             try
             {
-                PMACSendData(strCmd, ref strResponse);
+                return PMACSendData(strCmd, ref strResponse);
             }
             catch (Exception ex)
             {
                 EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace + "\r\n" + ex.Message);
             }
-            return true;
+            return false;
         }
 
         public bool StartHomming(PmacAxis axis)
@@ -805,13 +809,13 @@ namespace VALRAFEN.Module
 
             try
             {
-                PMACSendData(strCmd, ref strResponse);
+                return PMACSendData(strCmd, ref strResponse);
             }
             catch(Exception ex)
             {
                 EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace + "\r\n" + ex.Message);
             }
-            return true;
+            return false;
         }
 
         public bool ClearError(PmacAxis axis)
@@ -821,14 +825,14 @@ namespace VALRAFEN.Module
 
             try
             {
-                PMACSendData(strCmd, ref strResponse);
+                return PMACSendData(strCmd, ref strResponse);
             }
             catch (Exception ex)
             {
 
                 EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace + "\r\n" + ex.Message);
             }
-            return true;
+            return false;
         }
 
         public void ClearErrorAll()
@@ -855,13 +859,13 @@ namespace VALRAFEN.Module
 
             try
             {
-                PMACSendData(strCmd, ref strResponse);
+                return PMACSendData(strCmd, ref strResponse);
             }
             catch (Exception ex)
             {
                 EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace + "\r\n" + ex.Message);
             }
-            return true;
+            return false;
         }
 
         public bool MoveRel(PmacAxis AxisID, double Pos, double Vel, double Acc)
@@ -885,13 +889,13 @@ namespace VALRAFEN.Module
 
             try
             {
-                PMACSendData(strCmd, ref strResponse);
+                return PMACSendData(strCmd, ref strResponse);
             }
             catch(Exception ex)
             {
                 EquipmentLogManager.Instance.WriteExceptionLog(ex.StackTrace + "\r\n" + ex.Message);
             }
-            return true;
+            return false;
         }
 
         public bool MoveJog(PmacAxis AxisID, double Vel, MotionDirection dir)
@@ -914,8 +918,7 @@ namespace VALRAFEN.Module
         {
             string strResponse = null;
             string strCmd = string.Format("Mtr_Cmd({0})=Mtr_080_ExeStop", GetAxisPMacNum(AxisID));
-            PMACSendData(strCmd, ref strResponse);
-            return true;
+            return PMACSendData(strCmd, ref strResponse);
         }
 
         public bool MoveXYTStop()

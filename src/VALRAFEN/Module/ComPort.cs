@@ -345,9 +345,11 @@ namespace VALRAFEN.Module
                 return true;
             }
 
-            if (receivedData.Contains(Terminator) || _receivedData.Contains(Terminator))
+            // Terminator 가 앞 Chunk 와 이번 Chunk 에 나뉘어 올 수 있으므로 앞 Chunk 의 끝에 이어서 찾는다 (idx 는 이번 Chunk 기준)
+            int end = (_receivedData + receivedData).IndexOf(Terminator, Math.Max(0, _receivedData.Length - Terminator.Length + 1), StringComparison.Ordinal);
+            if (end >= 0)
             {
-                int idx = receivedData.IndexOf(Terminator);
+                int idx = end - _receivedData.Length;
                 if (receivedData.Length == idx + Terminator.Length)
                 {
                     _receivedData += receivedData;

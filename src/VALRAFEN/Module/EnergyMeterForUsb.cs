@@ -235,7 +235,7 @@ namespace VALRAFEN.Module
             {
                 Double result = 0;
                 string str = this.WriteRead("EF");
-                if (str.Contains("1"))
+                if (str != null && str.Contains("1"))
                 {         
                     Flag = true;
                     string response = this.WriteRead("SE");
@@ -307,7 +307,7 @@ namespace VALRAFEN.Module
             }
 
             string response = this.WriteRead(string.Format("MM{0:d}", PowerMeter.MeasurementMode.Power));
-            if (response.Contains("2"))
+            if (response != null && response.Contains("2"))
             {
                 _currentMeasurementMode = PowerMeter.MeasurementMode.Power;
                 Enable = false;
@@ -326,7 +326,7 @@ namespace VALRAFEN.Module
                 return false;
             }            
             string response = this.WriteRead(string.Format("MM{0:d}", PowerMeter.MeasurementMode.Energy));
-            if (response.Contains("3"))
+            if (response != null && response.Contains("3"))
             {
                 _currentMeasurementMode = PowerMeter.MeasurementMode.Energy;
                 Enable = false;
@@ -346,9 +346,9 @@ namespace VALRAFEN.Module
             if(Int32.TryParse(mode,out value))
             {
                 measurementMode = (PowerMeter.MeasurementMode)value;
-                if (measurementMode != PowerMeter.MeasurementMode.Energy)
-                {                   
-                    this.SetEnergyMode();
+                if (measurementMode != PowerMeter.MeasurementMode.Energy && this.SetEnergyMode())
+                {
+                    measurementMode = PowerMeter.MeasurementMode.Energy;
                 }
             }
             CurrentMeasurementMode = measurementMode;

@@ -214,7 +214,7 @@ namespace VALRAFEN.Module
 			{
 				double result = 0.0;
 				string text = WriteRead("EF");
-				if (text.Contains("1"))
+				if (text != null && text.Contains("1"))
 				{
 					Flag = true;
 					string text2 = WriteRead("SE");
@@ -263,7 +263,7 @@ namespace VALRAFEN.Module
 				return false;
 			}
 			string text = WriteRead($"MM{MeasurementMode.Power:d}");
-			if (text.Contains("2"))
+			if (text != null && text.Contains("2"))
 			{
 				_currentMeasurementMode = MeasurementMode.Power;
 				Enable = false;
@@ -280,7 +280,7 @@ namespace VALRAFEN.Module
 				return false;
 			}
 			string text = WriteRead($"MM{MeasurementMode.Energy:d}");
-			if (text.Contains("3"))
+			if (text != null && text.Contains("3"))
 			{
 				_currentMeasurementMode = MeasurementMode.Energy;
 				Enable = false;
@@ -297,9 +297,9 @@ namespace VALRAFEN.Module
 			if (int.TryParse(s, out int result))
 			{
 				measurementMode = (MeasurementMode)result;
-				if (measurementMode != MeasurementMode.Energy)
+				if (measurementMode != MeasurementMode.Energy && SetEnergyMode())
 				{
-					SetEnergyMode();
+					measurementMode = MeasurementMode.Energy;
 				}
 			}
 			CurrentMeasurementMode = measurementMode;

@@ -16,6 +16,7 @@ namespace VALRAFEN.Module
         int _port = 9119;
         Equipment _equipment;
         public Queue commandlist;
+        byte[] _pendingData = new byte[0];     // 앞 수신에서 남은 완성되지 않은 명령 (다음 수신에 이어 붙인다)
         Thread communicationThread;
 
         int retry_connect_cnt;
@@ -64,7 +65,7 @@ namespace VALRAFEN.Module
             }
             Add_received_event(Received);
 
-            commandlist = new Queue();
+            commandlist = Queue.Synchronized(new Queue());
 
             communicationThread = new Thread(CommandTrigger);
             communicationThread.Start();
@@ -77,6 +78,7 @@ namespace VALRAFEN.Module
         {
             try
             {
+                _pendingData = new byte[0];
                 if (base.Connect())
                 {
                     System.Threading.Thread.Sleep(50);
@@ -195,8 +197,10 @@ namespace VALRAFEN.Module
 
         public void Received(object sender, ReceiveEventArgs events)
         {
-            byte[] data = new byte[events.stateobject.Received_data.Length];
-            Array.Copy(events.stateobject.buffer, data,data.Length);
+            byte[] data = new byte[_pendingData.Length + events.stateobject.Received_data.Length];
+            Array.Copy(_pendingData, data, _pendingData.Length);
+            Array.Copy(events.stateobject.buffer, 0, data, _pendingData.Length, events.stateobject.Received_data.Length);
+            _pendingData = new byte[0];
             ArrayList recv = new ArrayList();
 
             while (true)
@@ -231,7 +235,7 @@ namespace VALRAFEN.Module
                 byte[] Check_Data1 = new byte[recvData.Length];
                 Array.Copy(recvData, Check_Data1, Check_Data1.Length);
                 byte[] length = new byte[4];
-                Array.Copy(Check_Data1, length, length.Length);
+                Array.Copy(Check_Data1, length, Math.Min(length.Length, Check_Data1.Length)); // 길이가 다 오지 않았어도 아래 '그 외의 경우' 로 간다
                 int dataLength = BitConverter.ToInt32(length, 0)+6; //현재 버퍼에 쌓인  total size의 크기
                 if (recvData.Length > dataLength) //같지 않을 경우 남은 부분 2번으로 입력
                 {
@@ -251,9 +255,10 @@ namespace VALRAFEN.Module
                     Data2 = null;
                     return true;
                 }
-                else // 그 외의 경우
+                else // 그 외의 경우 : 명령이 다 오지 않았으므로 다음 수신에 이어 붙인다
                 {
-                    Data1 = recvData;
+                    _pendingData = recvData;
+                    Data1 = null;
                     Data2 = null;
                     return true;
                 }

@@ -904,7 +904,7 @@ namespace VALRAFEN
                     
                     var centerTeachDataX = _equipment.powerPmac.GetAxisTeachData(Module.PmacAxis.X_Axis, Module.EnTeachData.CenterPosX);
                     var centerTeachDataY = _equipment.powerPmac.GetAxisTeachData(Module.PmacAxis.Y_Axis, Module.EnTeachData.CenterPosX);
-                    var centerTeachDataT = _equipment.powerPmac.GetAxisTeachData(Module.PmacAxis.X_Axis, Module.EnTeachData.CenterPosX);
+                    var centerTeachDataT = _equipment.powerPmac.GetAxisTeachData(Module.PmacAxis.T_Axis, Module.EnTeachData.CenterPosT);
                     _centerPositionX = centerTeachDataX[0];
                     _centerPositionY = centerTeachDataY[0];
                     _centerPositionT = centerTeachDataT[0];
@@ -1527,8 +1527,8 @@ namespace VALRAFEN
                 case PmcSteps.CheckProcessStartPosition:
                     if (_equipment.chamber.IsInposition)
                     {
-                        bool checkXPos = _processStartPositionX == _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis);
-                        bool checkYPos = _processStartPositionY == _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.Y_Axis);
+                        bool checkXPos = _equipment.powerPmac.InpositionCheck(_processStartPositionX, _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis));
+                        bool checkYPos = _equipment.powerPmac.InpositionCheck(_processStartPositionY, _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.Y_Axis));
 
                         if (checkXPos && checkYPos)
                         {
@@ -1570,7 +1570,7 @@ namespace VALRAFEN
                     {
                         double processingTimes = _processInfo.ProcessLength / _processInfo.ScannerProcessSpeed;
 
-                        if ( _processEndPositionX == _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis) &&
+                        if (_equipment.powerPmac.InpositionCheck(_processEndPositionX, _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis)) &&
                             !_equipment.scanner.IsBusy)
                         {
                             PmcStep = PmcSteps.ProcessEnd;

@@ -73,7 +73,7 @@ namespace VALRAFEN.Module
                     this.Over_Current_Alarm = true;
                 else
                     this.Over_Current_Alarm = false;
-                if ((AL_ST & 0x00) == 0x00)
+                if (AL_ST == (byte)AL_ST_Datas.No_Connection_LCU)
                     this.No_Connection_LCU = true;
                 else
                     this.No_Connection_LCU = false;
@@ -96,7 +96,7 @@ namespace VALRAFEN.Module
             {
                 this.mmAqHSV = mmAqHSV;
                 this.mmAqLSV = mmAqLSV;
-                string mmAq = mmAqHSV.ToString("x") + mmAqLSV.ToString("x");
+                string mmAq = mmAqHSV.ToString("x") + mmAqLSV.ToString("x2");
                 this.mmAq = Convert.ToInt32(mmAq, 16) / 100.0;
             }
             catch (Exception)

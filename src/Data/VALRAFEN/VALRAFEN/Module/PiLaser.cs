@@ -1174,9 +1174,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            if (BitConverter.IsLittleEndian)
-                Array.Reverse(data);
-
+            // IP, Subnet Mask, Gateway 의 각 Byte 는 받은 순서 그대로 (숫자가 아니므로 뒤집지 않는다)
             _currentPiLaserStatus.IpAddress = string.Format("{0:D3}.{1:D3}.{2:D3}.{3:D3}", data[0], data[1], data[2], data[3]);
             _currentPiLaserStatus.SubnetMask = string.Format("{0:D3}.{1:D3}.{2:D3}.{3:D3}", data[4], data[5], data[6], data[7]);
             _currentPiLaserStatus.Gateway = string.Format("{0:D3}.{1:D3}.{2:D3}.{3:D3}", data[8], data[9], data[10], data[11]);

@@ -99,7 +99,16 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
                 }
             }
 
-            if (i == 0)
+            if (_attenuatorCalDatas.Count == 0)     // Cal Data 가 없을 경우 기본 각도
+            {
+                return ret;
+            }
+
+            if (i == _attenuatorCalDatas.Count)     // 모든 Cal Data 보다 큰 Energy 는 마지막 (최대) 각도
+            {
+                ret = _attenuatorCalDatas[i - 1].AttenuatorAngle;
+            }
+            else if (i == 0)
             {
                 ret = _attenuatorCalDatas[i].AttenuatorAngle;
             }

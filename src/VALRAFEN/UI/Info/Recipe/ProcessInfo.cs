@@ -224,7 +224,7 @@ namespace VALRAFEN.Info.RecipeInfo
                 if (x1 < 0 && 0 < x2 && y2 < 0 && 0 < y1)       // Process Length 영역에 Wafer 의 중심 좌표 (0,0) 이 포함되는지 확인
                 {
                     // Process Area 영역이 Process 되어야 하는 Process Area 영역에 포함될 수 있는지 확인
-                    if (y1LeftTop < -(this.DistanceFromCenterToPrimaryFlat))              // Process Length 최대 시작점이 Process Area 영역 아래에 있을 경우
+                    if (y1LeftTop < -(this.DistanceFromCenterToPrimaryFlat - this.EdgeRound))   // Process Length 최대 시작점이 Process Area 영역 아래에 있을 경우
                     {
                         bRet = false;
                     }
@@ -786,6 +786,7 @@ namespace VALRAFEN.Info.RecipeInfo
             {
                 bRet &= (info1.Radius == info2.Radius);                             // Wafer 반지름 값 체크
                 bRet &= (info1.DistanceFromCenterToPrimaryFlat == info2.DistanceFromCenterToPrimaryFlat);   // Wafer 중심에서 Primary Flat 까지의 거리 체크
+                bRet &= (info1.EdgeRound == info2.EdgeRound);                       // Wafer Edge Round 기준 체크
 
                 bRet &= (info1.StartX == info2.StartX);                             // Process 할 Processing Area 의 x 시작 점 좌표 체크
                 bRet &= (info1.StartY == info2.StartY);                             // Process 할 Processing Area 의 y 시작 점 좌표 체크
@@ -799,6 +800,7 @@ namespace VALRAFEN.Info.RecipeInfo
                 bRet &= (info1.ProcessEndY == info2.ProcessEndY);                   // Process 가 끝나는 y 좌표 체크
 
                 bRet &= (info1.BeamWidth == info2.BeamWidth);                       // Processing Beam 의 Default 세로 길이 체크
+                bRet &= (info1.BeamHeight == info2.BeamHeight);                     // Processing Beam 의 Default 가로 길이 체크
                 bRet &= (info1.BeamHeightOverlap == info2.BeamHeightOverlap);       // Processing Beam 의 가로 길이에서 겹치는 정도 체크
                 bRet &= (info1.BeamWidthOverlap == info2.BeamWidthOverlap);         // Processing Beam 의 세로 길이에서 겹치는 정도 체크
 
