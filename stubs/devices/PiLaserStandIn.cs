@@ -1,5 +1,5 @@
 // Stand-in devices for VALRAFEN: the PiLaser pulsed laser on COM12, written from its driver
-// (src/Data/VALRAFEN/VALRAFEN/Module/PiLaser.cs). Frames are hex text ending in "\r", closed by a 16-bit byte sum:
+// (src/VALRAFEN/Module/PiLaser.cs). Frames are hex text ending in "\r", closed by a 16-bit byte sum:
 // read "01 00 AA CC sum" is answered "01 NN AA CC data sum"; write "00 NN AA CC data sum" gets no answer.
 // It keeps every written value and reads it back; the shutter and LDD enables show in the status bits, the set
 // current in the actual current while the LDD is on, a set point in the actual temperature; its network address
