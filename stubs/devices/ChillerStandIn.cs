@@ -1,5 +1,5 @@
 // Stand-in devices for VALRAFEN: the chiller on COM10, a Modbus-ASCII slave (address 1) as its driver
-// (src/Module/Chiller.cs) speaks to it: ":" + hex + LRC + CRLF. Function 03 reads the 13 registers from 0x0000,
+// (src/VALRAFEN/Module/Chiller.cs) speaks to it: ":" + hex + LRC + CRLF. Function 03 reads the 13 registers from 0x0000,
 // function 06 writes the set temperature (0x000B) or run (1) / stop (0) (0x000C) and is echoed. Running shows in
 // status flag 1 bit 0 and holds the discharge temperature at the set temperature; stopped, it is the ambient.
 // A frame with a wrong LRC is dropped, as a real slave does. Alarm flags are set with "chiller alarm <1|2|3> <bits>".

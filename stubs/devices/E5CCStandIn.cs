@@ -1,5 +1,5 @@
 // Stand-in devices for VALRAFEN: the E5CC temperature controller on COM6, answering the CompoWay/F frame its driver
-// (src/Equipment/Code/Module/E5CC.cs) sends: STX node(2) sub-address(2) SID(1) MRC/SRC "0101" (read variable area)
+// (src/VALRAFEN/Module/E5CC.cs) sends: STX node(2) sub-address(2) SID(1) MRC/SRC "0101" (read variable area)
 // type(2) address(4) bit(2) count(4) ETX BCC, BCC = XOR of the bytes after STX up to ETX. The answer is
 // STX node sub-address end code "00" "0101" response code, the data, ETX BCC, without terminator. It reads the
 // process value (type C0, address 0000, 8 hex digits); set it with "e5cc temperature <value>".

@@ -1,5 +1,5 @@
 // Stand-in devices for VALRAFEN: the FFU controller on COM8, taking the pressure set value frame its driver
-// (src/Equipment/Code/Module/FFU.cs) sends: STX 0x89 0x9F MCU 0x9F start-LCU end-LCU (LSV HSV) x3 CS ETX, CS = low
+// (src/VALRAFEN/Module/FFU.cs) sends: STX 0x89 0x9F MCU 0x9F start-LCU end-LCU (LSV HSV) x3 CS ETX, CS = low
 // byte of the sum from 0x89 to the last HSV. A whole frame with a right sum sets the value (0.01 mmAq) and is
 // acknowledged with the byte 0xB9; any other frame gets no answer.
 using System.Linq;

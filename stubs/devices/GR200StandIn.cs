@@ -1,5 +1,5 @@
 // Stand-in devices for VALRAFEN: the GR200 pressure/flow monitor on COM7, written from
-// src/Equipment/Code/Module/GR200.cs. A request is STX "<station>DRS,<words>,<first register>" CR LF; the answer is
+// src/VALRAFEN/Module/GR200.cs. A request is STX "<station>DRS,<words>,<first register>" CR LF; the answer is
 // STX "<station>DRS,OK" and the registers as 4-digit hex words, CR LF. Registers 16.. hold the 12 channels as
 // IEEE floats, high word first. Control: "gr200 <channel 1..12> <value>" sets a channel's value.
 using System;

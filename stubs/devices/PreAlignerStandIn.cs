@@ -1,4 +1,4 @@
-// Stand-in devices for VALRAFEN: the wafer pre-aligner on COM4, written from src/LTT_Main/Module/PreAligner.cs.
+// Stand-in devices for VALRAFEN: the wafer pre-aligner on COM4, written from src/VALRAFEN/Module/PreAligner.cs.
 // Each command ends with "\r"; the answer is the echo, "\r", the result, "\r". The commands the driver follows with
 // a second read (ALIGN, HOME, VAC ON, RQ PARA, ALARM CODE) get the echo at once and the result after the motion.
 // A failed command answers "ERR <n>" (3 vacuum: no wafer on the chuck, 4 no wafer, 1 pins up under vacuum);
