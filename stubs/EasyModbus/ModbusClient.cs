@@ -1,5 +1,5 @@
 // Stand-in for the EasyModbus library (not served by any package registry): a small Modbus-TCP client
-// with only the members that src/Equipment/Code/Module/Crevis.cs calls. Written for this project from its callers.
+// with only the members that src/VALRAFEN/Module/Crevis.cs calls. Written for this project from its callers.
 using System;
 using System.IO;
 using System.Net.Sockets;

@@ -1,4 +1,4 @@
-// Stand-in for the Crevis Modbus-TCP remote I/O (src/Equipment/Code/Module/Crevis.cs): a Modbus-TCP server on
+// Stand-in for the Crevis Modbus-TCP remote I/O (src/VALRAFEN/Module/Crevis.cs): a Modbus-TCP server on
 // 127.0.0.1:502 with the driver's map. Digital inputs are coils 0x40.. (56), digital outputs coils 0x1040.. (40),
 // analog inputs input registers 0.. (4), analog outputs holding registers 0x800.. (4) read back from the input
 // registers at the same addresses. Like the machine's wiring, the gate valves, the lift-pin valves and the chuck
