@@ -17,7 +17,7 @@
 #include <string.h>
 #include <time.h>
 
-/* DTK_ERROR_TYPE (src/Module/Drivers/Pmac/Enum/DTK_ERROR_TYPE.cs) */
+/* DTK_ERROR_TYPE (src/VALRAFEN/Module/DTK_ERROR_TYPE.cs) */
 #define DE_NO_ERROR 0
 #define DE_NOT_CONNECTED 4
 #define DE_INVALID_DEVICE 11
