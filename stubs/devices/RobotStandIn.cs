@@ -1,5 +1,5 @@
 // Stand-in devices for VALRAFEN: the wafer-transfer robot on COM5, answering its driver
-// (src/Module/Drivers/Robot/Robot.cs). Requests end in CR: "GET s n", "PUT s n", "READY s n" (station s: 1 port 1,
+// (src/VALRAFEN/Module/Robot.cs). Requests end in CR: "GET s n", "PUT s n", "READY s n" (station s: 1 port 1,
 // 2 port 2, 3 aligner, 4 aligner with flip, 5 chamber; slot n: 1-25 at a port, 1 elsewhere), "MAP p", "STATUS".
 // A motion is acknowledged with the request itself (or refused with "ERR n", n from RobotAlarm) and ends after a
 // short time with "END" ("MAP p" and 25 digits 0/1 for a mapping) or "ERR n". It keeps the 2x25 FOUP slots, the
