@@ -53,17 +53,17 @@ namespace VALRAFEN.UserInfo
 
             foreach (FileInfo fileInfo in di.GetFiles("*" + _extension))
             {
-                User originProduct = new User();
+                User user = new User();
 
-                if (TryReadFile(fileInfo.FullName, out originProduct))
+                if (TryReadFile(fileInfo.FullName, out user))
                 {
-                    if (Users.ContainsKey(originProduct.Name))
+                    if (Users.ContainsKey(user.Name))
                     {
-                        Users[originProduct.Name] = originProduct.Clone();
+                        Users[user.Name] = user.Clone();
                     }
                     else
                     {
-                        Users.Add(originProduct.Name, originProduct.Clone());
+                        Users.Add(user.Name, user.Clone());
                     }
                 }
             }
