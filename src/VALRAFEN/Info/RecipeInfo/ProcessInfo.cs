@@ -214,12 +214,12 @@ namespace VALRAFEN.Info.RecipeInfo
             if ((x1LeftTop <= 0 && 0 <= x2RightTop) || (y3LeftBottom <= 0 && 0 <= y1LeftTop))
             {
                 // Process Area 영역 확인
-                double tempVar = this.Radius - this.EdgeRound;
+                double processRadius = this.Radius - this.EdgeRound;
 
-                double x1 = x1LeftTop - tempVar;                // Process Length 시작 x 좌표
-                double y1 = y1LeftTop + tempVar;                // Process Length 시작 y 좌표
-                double x2 = x2RightTop + tempVar;               // Process Length 종료 x 좌표
-                double y2 = y3LeftBottom - tempVar;             // Process Length 종료 y 좌표
+                double x1 = x1LeftTop - processRadius;          // Process Length 시작 x 좌표
+                double y1 = y1LeftTop + processRadius;          // Process Length 시작 y 좌표
+                double x2 = x2RightTop + processRadius;         // Process Length 종료 x 좌표
+                double y2 = y3LeftBottom - processRadius;       // Process Length 종료 y 좌표
 
                 if (x1 < 0 && 0 < x2 && y2 < 0 && 0 < y1)       // Process Length 영역에 Wafer 의 중심 좌표 (0,0) 이 포함되는지 확인
                 {
@@ -283,7 +283,7 @@ namespace VALRAFEN.Info.RecipeInfo
             }
 
             // Process Area 영역 확인
-            double tempVar = this.Radius - this.EdgeRound;
+            double processRadius = this.Radius - this.EdgeRound;
 
             double x1 = 0; 
             double y1 = 0;
@@ -304,16 +304,16 @@ namespace VALRAFEN.Info.RecipeInfo
             {
                 if(y1LeftTop - this.Height > 0)                  // Process Coord 의 y - height 위치가 1 ,4 사분면 일 경우
                 {
-                    x1 = -System.Math.Sqrt(System.Math.Pow(tempVar, 2) - System.Math.Pow(y1LeftTop - this.Height, 2));
+                    x1 = -System.Math.Sqrt(System.Math.Pow(processRadius, 2) - System.Math.Pow(y1LeftTop - this.Height, 2));
                 }
                 else
                 {
-                    x1 = -System.Math.Sqrt(System.Math.Pow(tempVar, 2));
+                    x1 = -System.Math.Sqrt(System.Math.Pow(processRadius, 2));
                 }
             }
             else                                                // Process Coord 의 y 위치가 2 or 3 사분면 일 경우
             {
-                x1 = -System.Math.Sqrt(System.Math.Pow(tempVar, 2) - System.Math.Pow(y1LeftTop, 2));
+                x1 = -System.Math.Sqrt(System.Math.Pow(processRadius, 2) - System.Math.Pow(y1LeftTop, 2));
             }
 
             if (x1LeftTop < 0 && x1 < x1LeftTop)                // Wafer 중심보다 왼쪽 w, width 가 Wafer 요철 범위를 벗어나지 않는지 확인
@@ -325,9 +325,9 @@ namespace VALRAFEN.Info.RecipeInfo
                 x1 = x1LeftTop;                                 // Process Start x
             }
 
-            if (y1LeftTop > tempVar)                            // Process Coord 의 y 위치가 Wafer 요철를 벗어난 경우
+            if (y1LeftTop > processRadius)                      // Process Coord 의 y 위치가 Wafer 요철를 벗어난 경우
             {
-                y1 = tempVar;                                   // Process Start y
+                y1 = processRadius;                             // Process Start y
             }
             else                                                // Process Coord 의 y 위치가 Wafer 요철 범위 내에 있는 경우
             {
@@ -338,26 +338,26 @@ namespace VALRAFEN.Info.RecipeInfo
             {
                 if(y1LeftTop - this.Height > 0)                  // height의 Process Coord 의 y - height 위치가 1, 2 사분면 일 경우
                 {
-                    x2 = System.Math.Sqrt(System.Math.Pow(tempVar, 2) - System.Math.Pow(y1LeftTop - this.Height, 2));
+                    x2 = System.Math.Sqrt(System.Math.Pow(processRadius, 2) - System.Math.Pow(y1LeftTop - this.Height, 2));
                 }
                 else
                 {
-                    x2 = System.Math.Sqrt(System.Math.Pow(tempVar, 2));
+                    x2 = System.Math.Sqrt(System.Math.Pow(processRadius, 2));
                 }
             }
             else                                                // Process Coord 의 y 위치가 2 or 3 사분면 일 경우
             {
-                x2 = System.Math.Sqrt(System.Math.Pow(tempVar, 2) - System.Math.Pow(y1LeftTop, 2));
+                x2 = System.Math.Sqrt(System.Math.Pow(processRadius, 2) - System.Math.Pow(y1LeftTop, 2));
             }
 
-            if (x2RightTop <= tempVar && x2RightTop < x2)       // Process Area 에서 w + width 가 Wafer 요철 범위를 벗어나지 않는지 확인
+            if (x2RightTop <= processRadius && x2RightTop < x2) // Process Area 에서 w + width 가 Wafer 요철 범위를 벗어나지 않는지 확인
             {
                 x2 = x2RightTop;                                // Process End x
             }
 
-            if (y1LeftTop - this.Height >= tempVar)             // Process Coord 의 y 위치가 Wafer 요철를 벗어난 경우
+            if (y1LeftTop - this.Height >= processRadius)       // Process Coord 의 y 위치가 Wafer 요철를 벗어난 경우
             {
-                y2 = tempVar;                                   // Process End y
+                y2 = processRadius;                             // Process End y
             }
             else                                                // Process Coord 의 y 위치가 Wafer 요철 범위 내에 있는 경우
             {
