@@ -118,8 +118,7 @@ namespace VALRAFEN.Base
 
         public T Clone()
         {
-            T clone = (T)MemberwiseClone();
-            return clone;
+            return (T)MemberwiseClone();
         }
     }
 }

@@ -184,9 +184,7 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
             float maxAngle = _attenuatorCalDatas[0].AttenuatorAngle;
             float minAngle = _attenuatorCalDatas[_attenuatorCalDatas.Count - 1].AttenuatorAngle;
 
-            double ret = double.Parse(string.Format("{0:F4}", ((maxEnergy - minEnergy) / (minAngle - maxAngle))));
-
-            return ret;
+            return double.Parse(string.Format("{0:F4}", ((maxEnergy - minEnergy) / (minAngle - maxAngle))));
         }
 
         public void SetAttenuatorCalData(AttenuatorCalData[] attenuatorCalDatas)
