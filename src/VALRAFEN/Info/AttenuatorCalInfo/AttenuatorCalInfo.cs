@@ -181,10 +181,10 @@ namespace VALRAFEN.Info.AttenuatorCalInfo
             double maxEnergy = GetMaxEnergy();
             double minEnergy = GetMinEnergy();
 
-            float maxAngle = _attenuatorCalDatas[0].AttenuatorAngle;
-            float minAngle = _attenuatorCalDatas[_attenuatorCalDatas.Count - 1].AttenuatorAngle;
+            float minAngle = _attenuatorCalDatas[0].AttenuatorAngle;
+            float maxAngle = _attenuatorCalDatas[_attenuatorCalDatas.Count - 1].AttenuatorAngle;
 
-            return double.Parse(string.Format("{0:F4}", ((maxEnergy - minEnergy) / (minAngle - maxAngle))));
+            return double.Parse(string.Format("{0:F4}", ((maxEnergy - minEnergy) / (maxAngle - minAngle))));
         }
 
         public void SetAttenuatorCalData(AttenuatorCalData[] attenuatorCalDatas)
