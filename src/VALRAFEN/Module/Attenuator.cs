@@ -182,21 +182,17 @@ namespace VALRAFEN.Module
 
         public double GetDegreefromSteppingResolution()
         {
-            double per = 360.0 / (78 * (int)SteppingResolution * 200.0);
-
-            return per;
+            return 360.0 / (78 * (int)SteppingResolution * 200.0);
         }
 
         public double GetDegreePerSecondFromSpeed(int speed)
         {
-            double DegPerSecond = 14400000.0 / (78 * (int)SteppingResolution * (65535 - speed));
-            return DegPerSecond;
+            return 14400000.0 / (78 * (int)SteppingResolution * (65535 - speed));
         }
 
         public int GetSpeedFromDegreePerSecond(double degreePerSecond)
         {
-            int speed = (int)Math.Ceiling(65535 - (14400000 / (degreePerSecond * 78 * (int)SteppingResolution)));
-            return speed;
+            return (int)Math.Ceiling(65535 - (14400000 / (degreePerSecond * 78 * (int)SteppingResolution)));
         }
 
         public void SetAcceleration(int acceleration)
