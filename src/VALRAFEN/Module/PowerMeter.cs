@@ -217,8 +217,8 @@ namespace VALRAFEN.Module
 				if (text != null && text.Contains("1"))
 				{
 					Flag = true;
-					string text2 = WriteRead("SE");
-					if (double.TryParse(text2, out result))
+					string response = WriteRead("SE");
+					if (double.TryParse(response, out result))
 					{
 						Energy = result;
 						EnergyPerUnitArea = Energy / (_equipment.settingParameterManager.SettingParameter.BeamHeight * _equipment.settingParameterManager.SettingParameter.BeamWidth);
@@ -238,7 +238,7 @@ namespace VALRAFEN.Module
 					{
 						Close();
 						Energy = result;
-						ErrorDescription = text2;
+						ErrorDescription = response;
 					}
 				}
 				else
@@ -293,8 +293,8 @@ namespace VALRAFEN.Module
 		public MeasurementMode GetMeasurementMode()
 		{
 			MeasurementMode measurementMode = MeasurementMode.QueryPresentMeasurementMode;
-			string s = WriteRead("MM");
-			if (int.TryParse(s, out int result))
+			string mode = WriteRead("MM");
+			if (int.TryParse(mode, out int result))
 			{
 				measurementMode = (MeasurementMode)result;
 				if (measurementMode != MeasurementMode.Energy && SetEnergyMode())
