@@ -225,7 +225,7 @@ namespace VALRAFEN.Module
 						Energy = double.Parse(string.Format("{0:F7}", Energy));
 						EnergyPerUnitArea = double.Parse(string.Format("{0:F4}", EnergyPerUnitArea * 100.0));
 						EquipmentLogManager.Instance.WriteEnergyMeterLog($"{result}");
-						if (MeasurementsEnergy.Count >= 2147482647)
+						if (MeasurementsEnergy.Count >= int.MaxValue - 1000)
 						{
 							ResetMeasurementsEnergy();
 						}
