@@ -860,7 +860,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.PrfSource = (SourcesType)(data[0] == 1 ? 1 : 0);
+            _currentPiLaserStatus.PrfSource = data[0] == 1 ? SourcesType.EXT : SourcesType.INT;
             return true;
         }
 
@@ -870,7 +870,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.GateSource = (SourcesType)(data[0] == 1 ? 1 : 0);
+            _currentPiLaserStatus.GateSource = data[0] == 1 ? SourcesType.EXT : SourcesType.INT;
             return true;
         }
 
@@ -880,7 +880,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.PecSource = (SourcesType)(data[0] == 1 ? 1 : 0);
+            _currentPiLaserStatus.PecSource = data[0] == 1 ? SourcesType.EXT : SourcesType.INT;
             return true;
         }
 
@@ -1105,7 +1105,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.BurstFiringMode = (BurstFiringModeType)(data[0] == 1 ? 1 : 0);
+            _currentPiLaserStatus.BurstFiringMode = data[0] == 1 ? BurstFiringModeType.SingleShot : BurstFiringModeType.Continuous;
             return true;
         }
 
@@ -1115,7 +1115,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.BurstTriggerSource = (BurstTriggerSourceType)(data[0] == 1 ? 1 : 0);
+            _currentPiLaserStatus.BurstTriggerSource = data[0] == 1 ? BurstTriggerSourceType.Gate : BurstTriggerSourceType.Command;
             return true;
         }
 
@@ -1125,7 +1125,7 @@ namespace VALRAFEN.Module
             if (data == null)
                 return false;
 
-            _currentPiLaserStatus.DutyControlMode = (DutyControlModeType)(data[0] == 1 ? 1 : 0);
+            _currentPiLaserStatus.DutyControlMode = data[0] == 1 ? DutyControlModeType.Track : DutyControlModeType.Fixed;
             return true;
         }
 
