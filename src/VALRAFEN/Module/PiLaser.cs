@@ -1286,7 +1286,7 @@ namespace VALRAFEN.Module
                         Thread.Sleep(1);
                     }
 
-                    string log_text = string.Empty;
+                    string responseHex = string.Empty;
                     string dataString;
                     if (addressCode == -1)
                         dataString = string.Format("010000{0:X2}", (int)command);
@@ -1295,18 +1295,18 @@ namespace VALRAFEN.Module
 
                     dataString = AddChecksum(dataString) + "\r";
 
-                    string tmp = WriteRead(dataString);
-                    if (tmp == null)
+                    string response = WriteRead(dataString);
+                    if (response == null)
                     {
                         return null;
                     }
 
-                    log_text = tmp.Replace("\r", "");
+                    responseHex = response.Replace("\r", "");
 
-                    byte[] readBuff = new byte[log_text.Length / 2];
+                    byte[] readBuff = new byte[responseHex.Length / 2];
                     for (int i = 0; i < readBuff.Length; i++)
                     {
-                        readBuff[i] = Convert.ToByte(log_text.Substring(i * 2, 2), 16);
+                        readBuff[i] = Convert.ToByte(responseHex.Substring(i * 2, 2), 16);
                     }
 
                     if (!CheckCommand(readBuff[3], Enum.GetValues(typeof(ReadCommand))))
