@@ -74,7 +74,7 @@ namespace VALRAFEN.Module
                 }
             }
         }
-        private char GetCyclicRedundancyCheck(string command)
+        private char GetBCC(string command)
         {
             byte[] values = Encoding.Default.GetBytes(command);
             string datas = string.Empty;
@@ -100,8 +100,8 @@ namespace VALRAFEN.Module
         {
             receivedData = string.Empty;
             string command = string.Format("{0}{1:X2}0000101{2}{3}00{4}{5}", STX, node, variableType, readStartAddress, numberOfElements, EXT);
-            char cyclicRedundancyCheck = this.GetCyclicRedundancyCheck(command);
-            command += cyclicRedundancyCheck.ToString();
+            char bcc = this.GetBCC(command);
+            command += bcc.ToString();
 
             char[] commandFrame;
             VariableArea variableArea = new VariableArea();
@@ -165,8 +165,8 @@ namespace VALRAFEN.Module
             string receive = this.WriteRead(command);
             if (receive != string.Empty)
             {
-                char cyclicRedundancyCheck = this.GetCyclicRedundancyCheck(receive.Remove(receive.Length - 1, 1));
-                if (cyclicRedundancyCheck == receive[receive.Length - 1])
+                char bcc = this.GetBCC(receive.Remove(receive.Length - 1, 1));
+                if (bcc == receive[receive.Length - 1])
                 {
                     receivedData = receive.ToCharArray();
                     return true;
