@@ -204,8 +204,7 @@ namespace VALRAFEN.Module
         }
         public bool WriteRead(byte[] command, out string receivedData)
         {
-            string receive = this.WriteRead(command);
-            receivedData = receive;
+            receivedData = this.WriteRead(command);
             return true;
         }
     }

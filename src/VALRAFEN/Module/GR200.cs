@@ -105,8 +105,7 @@ namespace VALRAFEN.Module
 
         private string GetCommand(int channel, int bitsCount, int registerNumber)
         {
-            string message = string.Format("{0:D2}DRS,{1:D2},{2:D4}", channel, bitsCount, registerNumber);
-            return message;
+            return string.Format("{0:D2}DRS,{1:D2},{2:D4}", channel, bitsCount, registerNumber);
         }
 
         public void ReadMeasuredValue(int channel)
