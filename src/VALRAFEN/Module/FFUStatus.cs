@@ -41,35 +41,35 @@ namespace VALRAFEN.Module
         {
             try
             {
-                if ((AL_ST & 0x80) == 0x80)
+                if ((AL_ST & (byte)AL_ST_Datas.Remote_Control_Mode) == (byte)AL_ST_Datas.Remote_Control_Mode)
                     this.Remote_Control_Mode = true;
                 else
                     this.Remote_Control_Mode = false;
-                if ((AL_ST & 0x81) == 0x81)
+                if ((AL_ST & (byte)AL_ST_Datas.Local_Control_Mode) == (byte)AL_ST_Datas.Local_Control_Mode)
                     this.Local_Control_Mode = true;
                 else
                     this.Local_Control_Mode = false;
-                if ((AL_ST & 0x82) == 0x82)
+                if ((AL_ST & (byte)AL_ST_Datas.Thermal_Relay_Alarm) == (byte)AL_ST_Datas.Thermal_Relay_Alarm)
                     this.Thermal_Relay_Alarm = true;
                 else
                     this.Thermal_Relay_Alarm = false;
-                if ((AL_ST & 0x84) == 0x84)
+                if ((AL_ST & (byte)AL_ST_Datas.Open_the_door) == (byte)AL_ST_Datas.Open_the_door)
                     this.Open_the_door = true;
                 else
                     this.Open_the_door = false;
-                if ((AL_ST & 0x88) == 0x88)
+                if ((AL_ST & (byte)AL_ST_Datas.Setting_Alarm) == (byte)AL_ST_Datas.Setting_Alarm)
                     this.Setting_Alarm = true;
                 else
                     this.Setting_Alarm = false;
-                if ((AL_ST & 0x90) == 0x90)
+                if ((AL_ST & (byte)AL_ST_Datas.RPM_Alarm) == (byte)AL_ST_Datas.RPM_Alarm)
                     this.RPM_Alarm = true;
                 else
                     this.RPM_Alarm = false;
-                if ((AL_ST & 0xA0) == 0xA0)
+                if ((AL_ST & (byte)AL_ST_Datas.Auto_controlling_for_Over_Current) == (byte)AL_ST_Datas.Auto_controlling_for_Over_Current)
                     this.Auto_controlling_for_Over_Current = true;
                 else
                     this.Auto_controlling_for_Over_Current = false;
-                if ((AL_ST & 0xC0) == 0xC0)
+                if ((AL_ST & (byte)AL_ST_Datas.Over_Current_Alarm) == (byte)AL_ST_Datas.Over_Current_Alarm)
                     this.Over_Current_Alarm = true;
                 else
                     this.Over_Current_Alarm = false;
