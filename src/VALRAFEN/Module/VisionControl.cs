@@ -110,9 +110,9 @@ namespace VALRAFEN.Module
                     if (commandlist.Count > 0)
                     {
                         var value = (byte[])commandlist.Dequeue();
-                        byte[] command = new byte[4];
+                        byte[] length = new byte[4];
                         byte[] cmd = new byte[2];
-                        Array.Copy(value, command, command.Length);
+                        Array.Copy(value, length, length.Length);
                         Array.Copy(value, 4, cmd, 0, cmd.Length);
                         short cmd_type = BitConverter.ToInt16(cmd, 0);
                         switch (cmd_type)
