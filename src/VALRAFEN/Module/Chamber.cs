@@ -185,17 +185,17 @@ namespace VALRAFEN.Module
 
         public bool MoveLoadPosition()
         {
-            double xPosition = _equipment.powerPmac.m_AxisAllList[1].TeachList[0].Position;
-            double yPosition = _equipment.powerPmac.m_AxisAllList[0].TeachList[0].Position;
-            double tPosition = _equipment.powerPmac.m_AxisAllList[2].TeachList[0].Position;
+            double xPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.Load].Position;
+            double yPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.Load].Position;
+            double tPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.Load].Position;
 
-            double xSpeed = _equipment.powerPmac.m_AxisAllList[1].TeachList[0].Speed;
-            double ySpeed = _equipment.powerPmac.m_AxisAllList[0].TeachList[0].Speed;
-            double tSpeed = _equipment.powerPmac.m_AxisAllList[2].TeachList[0].Speed;
+            double xSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.Load].Speed;
+            double ySpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.Load].Speed;
+            double tSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.Load].Speed;
 
-            double xAccel = _equipment.powerPmac.m_AxisAllList[1].TeachList[0].Accel;
-            double yAccel = _equipment.powerPmac.m_AxisAllList[0].TeachList[0].Accel;
-            double tAccel = _equipment.powerPmac.m_AxisAllList[2].TeachList[0].Accel;
+            double xAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.Load].Accel;
+            double yAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.Load].Accel;
+            double tAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.Load].Accel;
 
             bool rtn = _equipment.powerPmac.MoveAbs(PmacAxis.X_Axis, xPosition, xSpeed, xAccel);
             rtn &= _equipment.powerPmac.MoveAbs(PmacAxis.Y_Axis, yPosition, ySpeed, yAccel);
@@ -206,17 +206,17 @@ namespace VALRAFEN.Module
 
         public bool MoveCenterPosition()
         {
-            double xPosition = _equipment.powerPmac.m_AxisAllList[1].TeachList[1].Position;
-            double yPosition = _equipment.powerPmac.m_AxisAllList[0].TeachList[1].Position;
-            double tPosition = _equipment.powerPmac.m_AxisAllList[2].TeachList[1].Position;
+            double xPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.General].Position;
+            double yPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.General].Position;
+            double tPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.General].Position;
 
-            double xSpeed = _equipment.powerPmac.m_AxisAllList[1].TeachList[1].Speed;
-            double ySpeed = _equipment.powerPmac.m_AxisAllList[0].TeachList[1].Speed;
-            double tSpeed = _equipment.powerPmac.m_AxisAllList[2].TeachList[1].Speed;
+            double xSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.General].Speed;
+            double ySpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.General].Speed;
+            double tSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.General].Speed;
 
-            double xAccel = _equipment.powerPmac.m_AxisAllList[1].TeachList[1].Accel;
-            double yAccel = _equipment.powerPmac.m_AxisAllList[0].TeachList[1].Accel;
-            double tAccel = _equipment.powerPmac.m_AxisAllList[2].TeachList[1].Accel;
+            double xAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.General].Accel;
+            double yAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.General].Accel;
+            double tAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.General].Accel;
 
             bool rtn = _equipment.powerPmac.MoveAbs(PmacAxis.X_Axis, xPosition, xSpeed, xAccel);
             rtn &= _equipment.powerPmac.MoveAbs(PmacAxis.Y_Axis, yPosition, ySpeed, yAccel);
@@ -227,17 +227,17 @@ namespace VALRAFEN.Module
 
         public bool MovePowerMeterPosition()
         {
-            double xPosition = _equipment.powerPmac.m_AxisAllList[1].TeachList[3].Position;
-            double yPosition = _equipment.powerPmac.m_AxisAllList[0].TeachList[3].Position;
-            double tPosition = _equipment.powerPmac.m_AxisAllList[2].TeachList[3].Position;
+            double xPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Position;
+            double yPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Position;
+            double tPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Position;
 
-            double xSpeed = _equipment.powerPmac.m_AxisAllList[1].TeachList[3].Speed;
-            double ySpeed = _equipment.powerPmac.m_AxisAllList[0].TeachList[3].Speed;
-            double tSpeed = _equipment.powerPmac.m_AxisAllList[2].TeachList[3].Speed;
+            double xSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Speed;
+            double ySpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Speed;
+            double tSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Speed;
 
-            double xAccel = _equipment.powerPmac.m_AxisAllList[1].TeachList[3].Accel;
-            double yAccel = _equipment.powerPmac.m_AxisAllList[0].TeachList[3].Accel;
-            double tAccel = _equipment.powerPmac.m_AxisAllList[2].TeachList[3].Accel;
+            double xAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Accel;
+            double yAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Accel;
+            double tAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.PowermeterPosition].Accel;
 
             bool rtn = _equipment.powerPmac.MoveAbs(PmacAxis.X_Axis, xPosition, xSpeed, xAccel);
             rtn &= _equipment.powerPmac.MoveAbs(PmacAxis.Y_Axis, yPosition, ySpeed, yAccel);
@@ -248,17 +248,17 @@ namespace VALRAFEN.Module
 
         public bool MoveAlignPosition()
         {
-            double xPosition = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
-            double yPosition = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
-            double tPosition = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
+            double xPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.Align].Position;
+            double yPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.Align].Position;
+            double tPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.Align].Position;
 
-            double xSpeed = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Speed;
-            double ySpeed = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Speed;
-            double tSpeed = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Speed;
+            double xSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.Align].Speed;
+            double ySpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.Align].Speed;
+            double tSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.Align].Speed;
 
-            double xAccel = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Accel;
-            double yAccel = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Accel;
-            double tAccel = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Accel;
+            double xAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.Align].Accel;
+            double yAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.Align].Accel;
+            double tAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.Align].Accel;
 
             bool rtn = _equipment.powerPmac.MoveAbs(PmacAxis.X_Axis, xPosition, xSpeed, xAccel);
             rtn &= _equipment.powerPmac.MoveAbs(PmacAxis.Y_Axis, yPosition, ySpeed, yAccel);
@@ -269,17 +269,17 @@ namespace VALRAFEN.Module
 
         public bool MoveBeamProfilePosition()
         {
-            double xPosition = _equipment.powerPmac.m_AxisAllList[1].TeachList[2].Position;
-            double yPosition = _equipment.powerPmac.m_AxisAllList[0].TeachList[2].Position;
-            double tPosition = _equipment.powerPmac.m_AxisAllList[2].TeachList[2].Position;
+            double xPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Position;
+            double yPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Position;
+            double tPosition = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Position;
 
-            double xSpeed = _equipment.powerPmac.m_AxisAllList[1].TeachList[2].Speed;
-            double ySpeed = _equipment.powerPmac.m_AxisAllList[0].TeachList[2].Speed;
-            double tSpeed = _equipment.powerPmac.m_AxisAllList[2].TeachList[2].Speed;
+            double xSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Speed;
+            double ySpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Speed;
+            double tSpeed = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Speed;
 
-            double xAccel = _equipment.powerPmac.m_AxisAllList[1].TeachList[2].Accel;
-            double yAccel = _equipment.powerPmac.m_AxisAllList[0].TeachList[2].Accel;
-            double tAccel = _equipment.powerPmac.m_AxisAllList[2].TeachList[2].Accel;
+            double xAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.X_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Accel;
+            double yAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.Y_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Accel;
+            double tAccel = _equipment.powerPmac.m_AxisAllList[(int)PmacAxis.T_Axis].TeachList[(int)EnTeachData.BeamProfilePosition].Accel;
 
             bool rtn = _equipment.powerPmac.MoveAbs(PmacAxis.X_Axis, xPosition, xSpeed, xAccel);
             rtn &= _equipment.powerPmac.MoveAbs(PmacAxis.Y_Axis, yPosition, ySpeed, yAccel);
