@@ -179,8 +179,7 @@ namespace VALRAFEN.Module
                     Convert.ToUInt32(splitIpAdd[2]) << 8 |
                     Convert.ToUInt32(splitIpAdd[3]);
 
-                uint result = DTKPowerPmacOpen(_ipAddress, (uint)type);
-                return (int)result;
+                return (int)DTKPowerPmacOpen(_ipAddress, (uint)type);
             }
             catch(Exception ex)
             {
@@ -697,7 +696,7 @@ namespace VALRAFEN.Module
                         //Axis Data Update
                         for (int i = 0; i < (int)PmacAxis.MAX_AXIS; i++)
                         {
-                            bReturn &= GetCtrlData((PmacAxis)(0 + i));
+                            bReturn &= GetCtrlData((PmacAxis)i);
                             Thread.Sleep(10);
                         }
                         if (bReturn == false)
@@ -765,9 +764,9 @@ namespace VALRAFEN.Module
             try
             {
                 bool bReturn = false;
-                string strCmd = string.Format(string.Format("Motor[{0}].ActPos Motor[{1}].HomePos " +
+                string strCmd = string.Format("Motor[{0}].ActPos Motor[{1}].HomePos " +
                     "Motor[{2}].ActVel Motor[{3}].Status[0] Mtr_StCompHome({4})  "+
-                    "Mtr_StIngHome({5})", GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis)));
+                    "Mtr_StIngHome({5})", GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis), GetAxisPMacNum(axis));
                 string strResponse = "";
 
                 bReturn = PMACSendData(strCmd, ref strResponse);
@@ -786,9 +785,9 @@ namespace VALRAFEN.Module
             string strCmd = "";
 
             if (bOn)
-                strCmd = string.Format(string.Format("Mtr_Cmd({0})=Mtr_010_ExeServoOn", GetAxisPMacNum(axis)));
+                strCmd = string.Format("Mtr_Cmd({0})=Mtr_010_ExeServoOn", GetAxisPMacNum(axis));
             else
-                strCmd = string.Format(string.Format("Mtr_Cmd({0})=Mtr_020_ExeServoOff", GetAxisPMacNum(axis)));
+                strCmd = string.Format("Mtr_Cmd({0})=Mtr_020_ExeServoOff", GetAxisPMacNum(axis));
             string strResponse = null;
 
             try
@@ -804,7 +803,7 @@ namespace VALRAFEN.Module
 
         public bool StartHomming(PmacAxis axis)
         {
-            string strCmd = string.Format(string.Format("Mtr_Cmd({0})=Mtr_030_ExeHome", GetAxisPMacNum(axis)));
+            string strCmd = string.Format("Mtr_Cmd({0})=Mtr_030_ExeHome", GetAxisPMacNum(axis));
             string strResponse = null;
 
             try
@@ -820,7 +819,7 @@ namespace VALRAFEN.Module
 
         public bool ClearError(PmacAxis axis)
         {
-            string strCmd = string.Format(string.Format("Mtr_Cmd({0})=Mtr_090_ExeErrClear", GetAxisPMacNum(axis)));
+            string strCmd = string.Format("Mtr_Cmd({0})=Mtr_090_ExeErrClear", GetAxisPMacNum(axis));
             string strResponse = null;
 
             try
@@ -900,7 +899,6 @@ namespace VALRAFEN.Module
 
         public bool MoveJog(PmacAxis AxisID, double Vel, MotionDirection dir)
         {
-            int axis = (int)AxisID;
             double dSpeed = (Vel * GetMotorScaleFactor(AxisID)) / 1000;
             string strResponse = null;
 
