@@ -105,38 +105,38 @@ namespace VALRAFEN.Module
         /******Start - Axis Status Control Parameter********/
         /***************************************************/
         //Status
-        private double[] m_dAxisActualPos = new double[3];
-        private double[] m_dAxisHomePos = new double[3];
-        private double[] m_dAxisActualVel = new double[3];
-        private bool[,] m_bAxisStatus = new bool[3, 32];
-        private int[] m_nUmacAddress = new int[3];
+        private double[] m_dAxisActualPos = new double[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dAxisHomePos = new double[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dAxisActualVel = new double[(int)PmacAxis.MAX_AXIS];
+        private bool[,] m_bAxisStatus = new bool[(int)PmacAxis.MAX_AXIS, (int)AxisStatus.enMax];
+        private int[] m_nUmacAddress = new int[(int)PmacAxis.MAX_AXIS];
 
         //Configuration
-        private int[] m_nAxisPMacNo = new int[3];
-        private int[] m_nAxisEnumNo = new int[3];
-        private int[] m_nIValueAxisNo = new int[3];
-        private double[] m_dScaleFactor = new double[3];
-        private int[] m_nAxisTimeOut = new int[3];
-        private int[] m_nAxisHommingTimeOut = new int[3];
-        private double[] m_dAxisHommingSpeed = new double[3];
-        private string[] m_strAxisName = new string[3];
+        private int[] m_nAxisPMacNo = new int[(int)PmacAxis.MAX_AXIS];
+        private int[] m_nAxisEnumNo = new int[(int)PmacAxis.MAX_AXIS];
+        private int[] m_nIValueAxisNo = new int[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dScaleFactor = new double[(int)PmacAxis.MAX_AXIS];
+        private int[] m_nAxisTimeOut = new int[(int)PmacAxis.MAX_AXIS];
+        private int[] m_nAxisHommingTimeOut = new int[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dAxisHommingSpeed = new double[(int)PmacAxis.MAX_AXIS];
+        private string[] m_strAxisName = new string[(int)PmacAxis.MAX_AXIS];
 
         //Control
-        private double[] m_dAxisSWPlusLimit = new double[3];
-        private double[] m_dAxisSWMinusLimit = new double[3];
-        private double[] m_dTargetPos = new double[3];
-        private double[] m_dTargetSpeed = new double[3];
+        private double[] m_dAxisSWPlusLimit = new double[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dAxisSWMinusLimit = new double[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dTargetPos = new double[(int)PmacAxis.MAX_AXIS];
+        private double[] m_dTargetSpeed = new double[(int)PmacAxis.MAX_AXIS];
 
         //Teach Data
-        private double[] m_dTeachPosX = new double[6];
-        private double[] m_dTeachPosY = new double[6];
-        private double[] m_dTeachPosT = new double[6];
-        private double[] m_dTeachVelX = new double[6];
-        private double[] m_dTeachVelY = new double[6];
-        private double[] m_dTeachVelT = new double[6];
-        private double[] m_dTeachAccX = new double[6];
-        private double[] m_dTeachAccY = new double[6];
-        private double[] m_dTeachAccT = new double[6];
+        private double[] m_dTeachPosX = new double[(int)EnTeachData.enMaxX];
+        private double[] m_dTeachPosY = new double[(int)EnTeachData.enMaxY];
+        private double[] m_dTeachPosT = new double[(int)EnTeachData.enMaxT];
+        private double[] m_dTeachVelX = new double[(int)EnTeachData.enMaxX];
+        private double[] m_dTeachVelY = new double[(int)EnTeachData.enMaxY];
+        private double[] m_dTeachVelT = new double[(int)EnTeachData.enMaxT];
+        private double[] m_dTeachAccX = new double[(int)EnTeachData.enMaxX];
+        private double[] m_dTeachAccY = new double[(int)EnTeachData.enMaxY];
+        private double[] m_dTeachAccT = new double[(int)EnTeachData.enMaxT];
         public List<AxisInfo> m_AxisAllList = new List<AxisInfo>();
 
 
