@@ -644,13 +644,13 @@ namespace VALRAFEN.Module
                 if (EncoderCountPerMmX == 0) angleDeltaXToBit = 0;
                 else
                 {
-                    angleDeltaXToBit = (double)BitsPerMm / EncoderCountPerMmX;
+                    angleDeltaXToBit = BitsPerMm / EncoderCountPerMmX;
                     RTC5Wrap.set_fly_x(angleDeltaXToBit);
                 }
                 if (EncoderCountPerMmY == 0) angleDeltaYToBit = 0;
                 else
                 {
-                    angleDeltaYToBit = (double)BitsPerMm / EncoderCountPerMmY;
+                    angleDeltaYToBit = BitsPerMm / EncoderCountPerMmY;
                     RTC5Wrap.set_fly_y(angleDeltaYToBit);
                 }
                 RTC5Wrap.set_rot_center(0, 0);
