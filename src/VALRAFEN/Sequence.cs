@@ -1085,36 +1085,36 @@ namespace VALRAFEN
                     }
                     break;
                 case PmcSteps.MoveOffsetPosition:
-                    double centerPositionYs = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
-                    double centerPositionXs = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
-                    double centerPositionTs = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
+                    double alignPositionX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
+                    double alignPositionY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
+                    double alignPositionT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
 
-                    double centerPositionYVs = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Speed;
-                    double centerPositionXVs = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Speed;
-                    double centerPositionTVs = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Speed;
+                    double alignSpeedX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Speed;
+                    double alignSpeedY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Speed;
+                    double alignSpeedT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Speed;
 
-                    double centerPositionYAs = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Accel;
-                    double centerPositionXAs = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Accel;
-                    double centerPositionTAs = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Accel;
+                    double alignAccelX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Accel;
+                    double alignAccelY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Accel;
+                    double alignAccelT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Accel;
 
-                    _equipment.powerPmac.MoveAbs(Module.PmacAxis.X_Axis, centerPositionYs + _alignOffsetX, centerPositionYVs, centerPositionYAs);
-                    _equipment.powerPmac.MoveAbs(Module.PmacAxis.Y_Axis, centerPositionXs + _alignOffsetY, centerPositionXVs, centerPositionXAs);
-                    _equipment.powerPmac.MoveAbs(Module.PmacAxis.T_Axis, centerPositionTs + _alignOffsetT, centerPositionTVs, centerPositionTAs);
+                    _equipment.powerPmac.MoveAbs(Module.PmacAxis.X_Axis, alignPositionX + _alignOffsetX, alignSpeedX, alignAccelX);
+                    _equipment.powerPmac.MoveAbs(Module.PmacAxis.Y_Axis, alignPositionY + _alignOffsetY, alignSpeedY, alignAccelY);
+                    _equipment.powerPmac.MoveAbs(Module.PmacAxis.T_Axis, alignPositionT + _alignOffsetT, alignSpeedT, alignAccelT);
 
                     PmcStep = PmcSteps.CheckOffsetPositon;
                     break;
                 case PmcSteps.CheckOffsetPositon:
                     if(_equipment.chamber.IsInposition)
                     {
-                        double centerPositionYss = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
-                        double centerPositionXss = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
-                        double centerPositionTss = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
+                        double alignX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
+                        double alignY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
+                        double alignT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
 
-                        if (_equipment.powerPmac.InpositionCheck(centerPositionYss + _alignOffsetX, 
+                        if (_equipment.powerPmac.InpositionCheck(alignX + _alignOffsetX, 
                             _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis), 1.0) &&
-                            _equipment.powerPmac.InpositionCheck(centerPositionXss + _alignOffsetY, 
+                            _equipment.powerPmac.InpositionCheck(alignY + _alignOffsetY, 
                             _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.Y_Axis), 1.0) &&
-                            _equipment.powerPmac.InpositionCheck(centerPositionTss + _alignOffsetT,
+                            _equipment.powerPmac.InpositionCheck(alignT + _alignOffsetT,
                             _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.T_Axis), 1.0))
                         {
                             EquipmentLogManager.Instance.WriteProcessLog("Offset move.");
