@@ -1161,8 +1161,8 @@ namespace VALRAFEN
                         foreach (Info.RecipeInfo.Coord coord in _processInfo.ProcessList)
                         {
                             _equipment.scanner.AddScanList(coord.ScanMode, 
-                                (double)(coord.Y - processCenterY),
-                                 (double)(_processInfo.ProcessStartX - coord.X));
+                                (coord.Y - processCenterY),
+                                 (_processInfo.ProcessStartX - coord.X));
                         }
                     }
                     else
@@ -1228,7 +1228,7 @@ namespace VALRAFEN
                         _equipment.settingParameterManager.SettingParameter.BeamHeight / 100.0);
                     energyArea = double.Parse(string.Format("{0:F7}", energyArea));
 
-                    _setAttenuatorAngle = (float)_equipment.attenuatorCalInfo.GetAttenuatorAngleForEnergy(energyArea);
+                    _setAttenuatorAngle = _equipment.attenuatorCalInfo.GetAttenuatorAngleForEnergy(energyArea);
                     _equipment.attenuator.MoveAbsolute(_setAttenuatorAngle);
 
                     PmcStep = PmcSteps.CalDataCheckAttenuator;
