@@ -1416,15 +1416,15 @@ namespace VALRAFEN
 
                         double targetEng = _processInfo.Energy;
 
-                        float stepEng = _equipment.settingParameterManager.SettingParameter.EnergyMeasurmentStepAngle;
+                        float stepAngle = _equipment.settingParameterManager.SettingParameter.EnergyMeasurmentStepAngle;
 
                         if (measurementEnergy < minEnergy)
                         {
-                            if(targetEng - measurementEnergy < onedegreeEnergy * stepEng)
+                            if(targetEng - measurementEnergy < onedegreeEnergy * stepAngle)
                             {
                                 if (onedegreeEnergy == 0)
                                 {
-                                    _setAttenuatorAngle = _setAttenuatorAngle + stepEng / 10.0f;
+                                    _setAttenuatorAngle = _setAttenuatorAngle + stepAngle / 10.0f;
                                 }
                                 else
                                 {
@@ -1433,16 +1433,16 @@ namespace VALRAFEN
                             }
                             else
                             {
-                                _setAttenuatorAngle = _setAttenuatorAngle + stepEng;
+                                _setAttenuatorAngle = _setAttenuatorAngle + stepAngle;
                             }
                         }
                         else if (measurementEnergy > maxEnergy)
                         {
-                            if (measurementEnergy - targetEng < onedegreeEnergy * stepEng)
+                            if (measurementEnergy - targetEng < onedegreeEnergy * stepAngle)
                             {
                                 if (onedegreeEnergy == 0)
                                 {
-                                    _setAttenuatorAngle = _setAttenuatorAngle - stepEng / 10.0f;
+                                    _setAttenuatorAngle = _setAttenuatorAngle - stepAngle / 10.0f;
                                 }
                                 else
                                 {
@@ -1451,7 +1451,7 @@ namespace VALRAFEN
                             }
                             else
                             {
-                                _setAttenuatorAngle = _setAttenuatorAngle - stepEng;
+                                _setAttenuatorAngle = _setAttenuatorAngle - stepAngle;
                             }
                         } 
                         _measurementCount++;
