@@ -1085,17 +1085,17 @@ namespace VALRAFEN
                     }
                     break;
                 case PmcSteps.MoveOffsetPosition:
-                    double alignPositionX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
-                    double alignPositionY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
-                    double alignPositionT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
+                    double alignPositionX = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.X_Axis].TeachList[(int)Module.EnTeachData.Align].Position;
+                    double alignPositionY = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.Y_Axis].TeachList[(int)Module.EnTeachData.Align].Position;
+                    double alignPositionT = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.T_Axis].TeachList[(int)Module.EnTeachData.Align].Position;
 
-                    double alignSpeedX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Speed;
-                    double alignSpeedY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Speed;
-                    double alignSpeedT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Speed;
+                    double alignSpeedX = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.X_Axis].TeachList[(int)Module.EnTeachData.Align].Speed;
+                    double alignSpeedY = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.Y_Axis].TeachList[(int)Module.EnTeachData.Align].Speed;
+                    double alignSpeedT = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.T_Axis].TeachList[(int)Module.EnTeachData.Align].Speed;
 
-                    double alignAccelX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Accel;
-                    double alignAccelY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Accel;
-                    double alignAccelT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Accel;
+                    double alignAccelX = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.X_Axis].TeachList[(int)Module.EnTeachData.Align].Accel;
+                    double alignAccelY = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.Y_Axis].TeachList[(int)Module.EnTeachData.Align].Accel;
+                    double alignAccelT = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.T_Axis].TeachList[(int)Module.EnTeachData.Align].Accel;
 
                     _equipment.powerPmac.MoveAbs(Module.PmacAxis.X_Axis, alignPositionX + _alignOffsetX, alignSpeedX, alignAccelX);
                     _equipment.powerPmac.MoveAbs(Module.PmacAxis.Y_Axis, alignPositionY + _alignOffsetY, alignSpeedY, alignAccelY);
@@ -1106,9 +1106,9 @@ namespace VALRAFEN
                 case PmcSteps.CheckOffsetPositon:
                     if(_equipment.chamber.IsInposition)
                     {
-                        double alignX = _equipment.powerPmac.m_AxisAllList[1].TeachList[4].Position;
-                        double alignY = _equipment.powerPmac.m_AxisAllList[0].TeachList[4].Position;
-                        double alignT = _equipment.powerPmac.m_AxisAllList[2].TeachList[4].Position;
+                        double alignX = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.X_Axis].TeachList[(int)Module.EnTeachData.Align].Position;
+                        double alignY = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.Y_Axis].TeachList[(int)Module.EnTeachData.Align].Position;
+                        double alignT = _equipment.powerPmac.m_AxisAllList[(int)Module.PmacAxis.T_Axis].TeachList[(int)Module.EnTeachData.Align].Position;
 
                         if (_equipment.powerPmac.InpositionCheck(alignX + _alignOffsetX, 
                             _equipment.powerPmac.GetAxisActualPos(Module.PmacAxis.X_Axis), 1.0) &&
@@ -1161,8 +1161,8 @@ namespace VALRAFEN
                         foreach (Info.RecipeInfo.Coord coord in _processInfo.ProcessList)
                         {
                             _equipment.scanner.AddScanList(coord.ScanMode, 
-                                (coord.Y - processCenterY),
-                                 (_processInfo.ProcessStartX - coord.X));
+                                coord.Y - processCenterY,
+                                 _processInfo.ProcessStartX - coord.X);
                         }
                     }
                     else
